@@ -1,0 +1,27 @@
+namespace Common
+{
+	/// <summary>
+	/// ファイル名定数定義
+	/// </summary>
+	public class Const
+	{
+		//システム定数定義
+		public static string FILENAME_INI = "{0}\\MyDiary.ini";
+
+		/// <summary>
+		/// Stays null until something assigns it at run time.
+		/// </summary>
+		public static string INI_FILENAME = null;
+
+		//共通定数定義
+		public static string FILENAME_DATA	 = "{0}\\dat\\data.csv";
+		/// <summary>
+		/// Placeholders: {0} base folder, {1} subfolder, {2} file name under img.
+		/// </summary>
+		public static string FILENAME_IMAGE	 = "{0}\\img\\{1}\\{2}";
+
+		//DBアイテムリスト
+		public static string[] TABLE_ITEMS = new string[] {"DATE","TENPU","TITOL","DETAILS"};
+			
+	}
+}
