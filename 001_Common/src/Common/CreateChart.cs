@@ -2,7 +2,6 @@ using System;
 using KabuBrowser.BusinessEntities;
 using System.Windows.Forms;
 using System.Drawing;
-using KabuBrowser.Common;
 
 namespace Common
 {

@@ -84,6 +84,7 @@ namespace Common
 		/// </summary>
 		public ComparerMode[] ColumnModes
 		{
+			get { return this._columnModes; }
 			set { this._columnModes = value; }
 		}
 		/// <summary>

@@ -11,15 +11,14 @@ namespace Common
     class Security
     {
         /// <summary>
-        /// The table is static but filled only by the constructor. GetUnSecret needs at least one
-        /// Security instance created first, otherwise m_hashConvert is null.
+        /// 変換テーブル
         /// </summary>
         static private Hashtable m_hashConvert;
 
         /// <summary>
         /// 変換テーブルの初期化
         /// </summary>
-        public Security()
+        static Security()
         {
             m_hashConvert = new Hashtable();
             m_hashConvert.Add("0", "5"); 
@@ -147,6 +146,47 @@ namespace Common
 
 
             return result;
+        }
+
+        /// <summary>
+        /// アプリケーションIDを登録した情報を返す。IDと今日の日付を書き、登録回数を一つ増やす
+        /// </summary>
+        /// <param name="sSecret">暗号化した文字列</param>
+        /// <param name="sAppliID">アプリケーションID (8桁)</param>
+        /// <returns>暗号化した文字列</returns>
+        public static string AddAppliID(string sSecret, string sAppliID)
+        {
+            SecurityInfo info = GetUnSecret(sSecret);
+            string[] lines = sSecret.Replace("\r", "").Split('\n');
+            string sDate = "";
+            foreach (char c in DateTime.Today.ToString("yyyyMMdd"))
+            {
+                sDate += (string)m_hashConvert[c.ToString()];
+            }
+            // 100行目から ID、108行目に回数、110行目から日付。各行の先頭2桁がその文字の位置
+            string sValues = sAppliID + (int.Parse(info.AppliIDCount) + 1).ToString() + " " + sDate;
+            bool isIDLayout = lines[100].Length >= 99;
+            Random rnd = new Random();
+            for (int i = 0; i < sValues.Length; i++)
+            {
+                if (sValues[i] == ' ')
+                {
+                    continue;
+                }
+                string line = lines[100 + i];
+                if (!isIDLayout)
+                {
+                    // 回数の形式の行は、先頭2桁の位置を持つ99桁以上の行に書き換える
+                    line = rnd.Next(10, 99).ToString() + line;
+                    while (line.Length < 99)
+                    {
+                        line += rnd.Next(10).ToString();
+                    }
+                }
+                int pos = Int32.Parse(line.Substring(0, 2));
+                lines[100 + i] = line.Substring(0, pos) + sValues[i] + line.Substring(pos + 1);
+            }
+            return string.Join("\r\n", lines);
         }
     }
 

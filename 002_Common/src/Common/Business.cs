@@ -10,7 +10,7 @@ namespace Common
         public string sale;     // 売上高
         public string Ebitda;   // 経常利益
         public string business_sales; // 営業利益
-        public string revenue_sale; //税引利益
+        public string profit_sales; //税引利益
         public string present_sales; // 純益
     }
 }

@@ -6,8 +6,8 @@ namespace Common
     public struct FINANCIAL
     {
         public string date;     // 日付
-        public string Property; //　資産
-        public string Capital;  // 資本
+        public string property; //　資産
+        public string capital;  // 資本
         public string EPS;      // １株あたりの純利益
         public string PER;      // 株価収益率
         public string DPS;      // 配当

@@ -16,11 +16,12 @@ namespace Common
         public string unit;     // 単元
         public string industry_name; //業種略称
         public string trading; // 取引区分 一般・制度
+        public string company_url; // 会社URL
         /// <summary>
         /// Holds detail data loaded for the issue, typed as object so the struct stays independent
         /// of those classes.
         /// </summary>
-        public object credit;  // 信用のデータクラス
+        public object Credit;  // 信用のデータクラス
         public object Business; // 個別画面用の業績データクラス
         public object Financial; //個別画面用の財務データクラス
     }
