@@ -26,6 +26,7 @@ namespace Start {
 			Process.Start("KabuChart.exe", "-S");
 
 			try {
+				Directory.CreateDirectory(Const.PATH_TEMP);
 				File.Delete(Const.PATH_TEMP + "\\update.lzh");
 				WebAccess.Download(Const.URL_SERVER + "/datfile.aspx?type=update", Const.PATH_TEMP + "\\update.lzh");
 			} catch (Exception ex) {
