@@ -117,11 +117,12 @@ namespace Common
 		public static void FileDecomposition(string sFilename,bool bCreateDir)
 		{
 			Encoding enc = System.Text.Encoding.GetEncoding("Shift_JIS");
+			sFilename = sFilename.Replace('\\', Path.DirectorySeparatorChar);
 
 			//格納先ディレクトリの設定
 			string sOutDir="";
 			//フルパスか
-			if(sFilename.Substring(1,1)==":")
+			if(Path.IsPathRooted(sFilename))
 			{
 				if(bCreateDir)
 				{
@@ -192,8 +193,8 @@ namespace Common
 						}
 					}
 					//格納先にファイルを作成（格納先フォルダ内に限る）
-					string sOutBase = Path.GetFullPath(sOutDir).TrimEnd('\\') + @"\";
-					string sOutFile = Path.GetFullPath(Path.Combine(sOutBase,sImageFile));
+					string sOutBase = Path.GetFullPath(sOutDir).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+					string sOutFile = Path.GetFullPath(Path.Combine(sOutBase,sImageFile.Replace('\\', Path.DirectorySeparatorChar)));
 					if(!sOutFile.StartsWith(sOutBase,StringComparison.OrdinalIgnoreCase))
 					{
 						throw new IOException("格納先フォルダ外のファイル名です: " + sImageFile);

@@ -248,7 +248,7 @@ namespace KabuBrowser
                 {
                     try
                     {
-                        m_picViews[i].Image = Image.FromFile(path + @"\" + m_Meigaras[no].code + Const.ChartExtension);
+                        m_picViews[i].Image = Image.FromFile((path + @"\" + m_Meigaras[no].code + Const.ChartExtension).Replace('\\', Path.DirectorySeparatorChar));
                     }
                     catch (Exception)
                     {
@@ -449,7 +449,7 @@ namespace KabuBrowser
                 {
                     picDealings.Top = ((PictureBox)sender).Top + VIEW_DEALINGS_OFFSET_H;
                     picDealings.Left = ((PictureBox)sender).Left;
-                    picDealings.Image = Image.FromFile(Const.PATH_DEKIDAKA + "\\" + m_Meigaras[no].code + Const.ChartExtension);
+                    picDealings.Image = Image.FromFile((Const.PATH_DEKIDAKA + "\\" + m_Meigaras[no].code + Const.ChartExtension).Replace('\\', Path.DirectorySeparatorChar));
                     picDealings.Visible = true;
                 }
             }
