@@ -35,3 +35,37 @@ public static class MsgBox
 		m_timer.Start();
 	}
 }
+
+/// <summary>
+/// 画面の非公開の部品・処理に触れる
+/// </summary>
+public static class Priv
+{
+	private const System.Reflection.BindingFlags ALL = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance;
+
+	/// <summary>フィールドの値</summary>
+	public static T Get<T>(object obj, string sName)
+	{
+		return (T)obj.GetType().GetField(sName, ALL).GetValue(obj);
+	}
+
+	/// <summary>メソッドを呼ぶ</summary>
+	public static object Call(object obj, string sName, params object[] args)
+	{
+		return obj.GetType().GetMethod(sName, ALL).Invoke(obj, args);
+	}
+
+	/// <summary>プログラムの横のファイルを書く (コードページ 932、改行は CRLF)</summary>
+	public static void Write(string sPath, string sText)
+	{
+		string sFile = System.IO.Path.Combine(Application.StartupPath, sPath);
+		System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(sFile));
+		System.IO.File.WriteAllText(sFile, sText.Replace("\n", "\r\n"), System.Text.Encoding.GetEncoding(932));
+	}
+
+	/// <summary>プログラムの横のファイルを読む (コードページ 932)</summary>
+	public static string Read(string sPath)
+	{
+		return System.IO.File.ReadAllText(System.IO.Path.Combine(Application.StartupPath, sPath), System.Text.Encoding.GetEncoding(932));
+	}
+}

@@ -178,7 +178,7 @@ namespace Common
 			// Backslashes are escaped first so the \n written for a line break is not doubled.
 			// Example: a\b followed by CRLF becomes "a\\b\n".
 			sWk = sWk.Replace("\"", "\"\"");
-			sWk = sWk.Replace("\r\n", "\\n");
+			sWk = sWk.Replace("\r\n", "\n").Replace("\n", "\\n");
 			sWk = "\"" + sWk + "\"";
 
 			//--------------------------------------
