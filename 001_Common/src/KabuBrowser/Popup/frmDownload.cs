@@ -248,9 +248,8 @@ namespace KabuBrowser.Popup
 
         private void btnCancel_Click(object sender, EventArgs e)
         {
-            // The form is disposed directly rather than closed. Any settings not saved with the
-            // save button are discarded.
-            this.Dispose();
+            // Any settings not saved with the save button are discarded.
+            this.Close();
         }
 
         /// <summary>

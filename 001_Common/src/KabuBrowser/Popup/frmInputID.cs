@@ -191,14 +191,14 @@ namespace KabuBrowser.Popup
 
             Common.WebAccess.GetContents(url_, null);
 
-            Dispose(true);
+            Close();
             System.Threading.Thread.Sleep(2000);
 
         }
 
         private void btnClose_Click(object sender, EventArgs e)
         {
-            Dispose(true);
+            Close();
         }
 
         private void lklblMsg_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)

@@ -103,7 +103,7 @@ namespace KabuBrowser.Popup
                 if (MessageBox.Show("変更内容は破棄されます。よろしいですか。", "Question", MessageBoxButtons.OKCancel, MessageBoxIcon.Hand) != DialogResult.OK)
                     return;
             }
-            Dispose();
+            Close();
         }
     }
 }

@@ -219,7 +219,7 @@ namespace KabuBrowser.Popup
                 if(MessageBox.Show("変更内容は破棄されます。よろしいですか。", "Question", MessageBoxButtons.OKCancel,MessageBoxIcon.Hand) != DialogResult.OK)
                     return;
             }
-            Dispose();
+            Close();
         }
 
         /// <summary>

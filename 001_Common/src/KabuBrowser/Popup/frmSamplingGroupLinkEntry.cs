@@ -531,7 +531,7 @@ namespace KabuBrowser.Popup
 
             }
 
-            this.Dispose();
+            this.Close();
         }
 
         private string GetMarketCode(string sMarketName)
