@@ -117,13 +117,13 @@ namespace Common
 						break;
 					case ComparerMode.Integer:
 						// Empty text sorts after any number before the order is applied. Example:
-						// "" compared with "5" gives 1.
+						// "" compared with "5" gives 1, and two empty cells are equal.
 						if(_item1.SubItems[_column].Text != null && 0 < _item1.SubItems[_column].Text.Length
 							&& _item2.SubItems[_column].Text != null && 0 < _item2.SubItems[_column].Text.Length){
 							_result = int.Parse(_item1.SubItems[_column].Text)
 								- int.Parse(_item2.SubItems[_column].Text);
 						} else if(_item1.SubItems[_column].Text == null || 0 >= _item1.SubItems[_column].Text.Length) {
-							_result = 1;
+							_result = (_item2.SubItems[_column].Text == null || 0 >= _item2.SubItems[_column].Text.Length) ? 0 : 1;
 						} else {
 							_result = -1;
 						}

@@ -271,9 +271,9 @@ namespace KabuBrowser
             int gy = this.Height / VIEW_SPACE_H;               // 縦グリッド数
             int gridnum = gx * gy;
 
-            if (gridnum <= 0 || m_picViews == null)
+            if (gridnum <= 0 || m_picViews == null || m_Meigaras == null)
             {
-                //最小化の時にくる
+                //最小化の時、銘柄を選ぶ前にくる
                 return;
             }
 
