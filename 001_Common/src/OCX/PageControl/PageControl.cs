@@ -88,15 +88,15 @@ namespace OCX.PageControl
         public PageControl()
         {
             lblPage = new Label();
-            lblPage.Bounds = new Rectangle(0, 0, 48, 18);
+            lblPage.Bounds = new Rectangle(0, 0, 48, 17);
             lblPage.TextAlign = ContentAlignment.MiddleCenter;
             lblPage.Text = "1";
             btnPrev = new Button();
-            btnPrev.Bounds = new Rectangle(0, 18, 24, 18);
+            btnPrev.Bounds = new Rectangle(0, 17, 24, 19);
             btnPrev.Text = "<";
             btnPrev.Click += delegate { ChangePage(m_iPageValue - 1); };
             btnNext = new Button();
-            btnNext.Bounds = new Rectangle(24, 18, 24, 18);
+            btnNext.Bounds = new Rectangle(24, 17, 24, 19);
             btnNext.Text = ">";
             btnNext.Click += delegate { ChangePage(m_iPageValue + 1); };
             Controls.AddRange(new Control[] { lblPage, btnPrev, btnNext });
@@ -109,9 +109,14 @@ namespace OCX.PageControl
                 m_btnTypes[i] = new Button();
                 m_btnTypes[i].Bounds = new Rectangle(i * 16, 36, 16, 19);
                 m_btnTypes[i].Text = sTypes[i];
-                m_btnTypes[i].Padding = Padding.Empty;
                 m_btnTypes[i].Click += delegate { ChangeType(type); };
                 Controls.Add(m_btnTypes[i]);
+            }
+            // 小さいボタンにも文字が入るように
+            foreach (Button btn in new Button[] { btnPrev, btnNext, m_btnTypes[0], m_btnTypes[1], m_btnTypes[2] })
+            {
+                btn.FlatStyle = FlatStyle.Flat;
+                btn.Font = new Font(Font.FontFamily, 7f);
             }
         }
 
