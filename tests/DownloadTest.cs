@@ -64,16 +64,13 @@ public class DownloadTest
 		}
 		Directory.CreateDirectory(Const.PATH_TEMP.Replace('\\', '/'));
 
-		ProcessStartInfo psi = new ProcessStartInfo("python3", string.Format("\"{0}\" \"{1}\" 0",
-			Path.Combine(Application.StartupPath, "..", "stubs", "server", "server.py"), sData));
-		psi.UseShellExecute = false;
-		psi.RedirectStandardOutput = true;
-		Process proc = Process.Start(psi);
+		string sUrl;
+		Process proc = StartTest.StartServer(sData, out sUrl);
 		string sOldServer = API.GetPrivateProfileString("Data", "ServerPathDat", "");
 		string[] sBoxes = { "chkChartDay0", "chkChartWeek0", "chkDekidaka", "chkCompanyInfo", "chkBusiness" };
 		frmMenu menu = new frmMenu();
 		try {
-			API.WritePrivateProfileString("Data", "ServerPathDat", proc.StandardOutput.ReadLine());
+			API.WritePrivateProfileString("Data", "ServerPathDat", sUrl);
 			new Const();
 			menu.Show();
 			MsgBox.Close(DialogResult.OK);

@@ -26,7 +26,7 @@ public class StartTest
 	}
 
 	/// <summary>データサーバのスタンドインを空いたポートで動かし、その URL を返す</summary>
-	private static Process StartServer(string sDataDir, out string sUrl)
+	internal static Process StartServer(string sDataDir, out string sUrl)
 	{
 		ProcessStartInfo psi = new ProcessStartInfo("python3");
 		psi.Arguments = string.Format("\"{0}\" \"{1}\" 0",
