@@ -22,11 +22,7 @@ public class ChartTest
 	[Fact]
 	public void PortfolioChartsAndFavouriteAddedOnce()
 	{
-		Priv.Write("sys/mMarket.csv", "market_code,market_name\n1,東証１部\n");
-		Priv.Write("sys/mIndustry.csv", "industry_code,industry_name\n4,電気機器\n5,輸送用機器\n");
-		Priv.Write("sys/mMeigara.csv", "market_code,meigara_code,meigara_name,industry_code,unit\n1,6758,\"ソニーグループ\",4,100\n1,7203,\"トヨタ自動車\",5,100\n");
-		Priv.Write("sys/mGroupSys.csv", "group_code,group_name,sort_no\n\"002\",\"お気に入り\",1\n");
-		Priv.Write("sys/mGroup.csv", "group_code,group_name,sort_no\n\"101\",\"ポートフォリオ１\",2\n");
+		PortfolioTest.WriteSys();
 		Priv.Write("sys/tGroupLink.csv", "group_code,market_code,meigara_code,sort_no\n\"101\",1,7203,0\n\"101\",1,6758,1\n");
 		Directory.CreateDirectory(Path.Combine(Application.StartupPath, "dat", "StockDay"));
 		foreach (string sCode in new[] { "7203", "6758" })

@@ -14,6 +14,12 @@ public class PortfolioTest
 {
 	public PortfolioTest()
 	{
+		WriteSys();
+	}
+
+	/// <summary>市場・業種・銘柄・ポートフォリオ・売買履歴の sys\*.csv を書く</summary>
+	internal static void WriteSys()
+	{
 		Priv.Write("sys/mMarket.csv", "market_code,market_name\n1,東証１部\n2,東証２部\n");
 		Priv.Write("sys/mIndustry.csv", "industry_code,industry_name\n4,電気機器\n5,輸送用機器\n");
 		Priv.Write("sys/mMeigara.csv", "market_code,meigara_code,meigara_name,industry_code,unit\n1,6758,\"ソニーグループ\",4,100\n1,7203,\"トヨタ自動車\",5,100\n2,7267,\"本田技研工業\",5,100\n");
