@@ -140,7 +140,7 @@ public class MyDiaryTest
 		File.Delete(sFile);
 		DBText db = new DBText(sFile);
 		db.CreataTable(Const.TABLE_ITEMS);
-		string[] sItems = { "20060101", "a.png,b.png", "題, \"名\"", "\"一行目\", 続き\r\n二行目\n\"三行目\"" };
+		string[] sItems = { "20060101", "a.png,b.png", "題, \"名\" C:\\note\\", "\"一行目\", 続き\r\n二行目\n\"三行目\"" };
 		db.Insert(sItems);
 		Assert.Equal(2, File.ReadAllLines(sFile).Length);
 		sItems[3] = sItems[3].Replace("二行目\n", "二行目\r\n");

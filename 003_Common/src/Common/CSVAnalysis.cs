@@ -201,9 +201,9 @@ namespace Common
 			if (sWk.StartsWith("\"")) sWk = sWk.Substring(1);
 			// This strips at most one quote from each side.
 			if (sWk.EndsWith("\"")) sWk = sWk.Substring(0, sWk.Length - 1);
-			sWk = sWk.Replace(@"\n", "\r\n");
 			sWk = sWk.Replace("\"\"", "\"");
-			sWk = sWk.Replace(@"\\", "\\");
+			// \\ と \n は左から 1 つずつ戻す
+			sWk = System.Text.RegularExpressions.Regex.Replace(sWk, @"\\[\\n]", m => m.Value == @"\n" ? "\r\n" : "\\");
 
 			return sWk;
 			}
