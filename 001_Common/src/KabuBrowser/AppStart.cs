@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 
 using Common;
+using KabuBrowser.Popup;
 
 namespace KabuBrowser
 {
@@ -35,6 +36,11 @@ namespace KabuBrowser
         {
             // サーバのURLを読み込む
             new Const();
+            // -S (Start からの起動): 起動時にデータ取得
+            if (args.Length > 0 && args[0].ToUpper() == "-S")
+            {
+                using (frmDownload frm = new frmDownload()) { frm.DownloadAction(); }
+            }
             Application.Run(frmMenu.GetInstance());
         }
     }
