@@ -34,6 +34,15 @@ public class PortfolioTest
 		return lv.Items.Cast<ListViewItem>().Select(item => item.SubItems[1].Text.Trim()).ToArray();
 	}
 
+	/// <summary>セルに打ち込む (現在のセルにして編集し、編集を終える)</summary>
+	private static void Type(DataGridView grid, int iColumn, int iRow, string sText)
+	{
+		grid.CurrentCell = grid[iColumn, iRow];
+		grid.BeginEdit(true);
+		grid.EditingControl.Text = sText;
+		grid.EndEdit();
+	}
+
 	private static string[] Search(frmSamplingGroupLinkEntry frm, string sWords)
 	{
 		Priv.Get<TextBox>(frm, "txtMeigara").Text = sWords;
@@ -93,19 +102,21 @@ public class PortfolioTest
 	{
 		frmSamplingGroupEntry frm = new frmSamplingGroupEntry();
 		frm.Show();
-		DataTable table = (DataTable)Priv.Get<DataGridView>(frm, "dataGrid1").DataSource;
-		table.Rows[0][1] = "配当株";
-		table.Rows.Add(DBNull.Value, "成長株", 3);
+		DataGridView grid = Priv.Get<DataGridView>(frm, "dataGrid1");
+		Type(grid, 1, 0, "配当株");
+		Type(grid, 1, 1, "成長株");
+		Type(grid, 2, 1, "3");
+		Assert.Equal(3, grid.RowCount);
 		MsgBox.Close(DialogResult.OK);
 		Priv.Call(frm, "btnSave_Click", null, null);
 		Assert.Equal(new[] { "保存しました。" }, MsgBox.Shown);
 		Assert.Equal("group_code,group_name,sort_no\n\"101\",\"配当株\",2\n\"102\",\"成長株\",3\n", Priv.Read("sys/mGroup.csv").Replace("\r", ""));
 
-		table.Rows.Add(DBNull.Value, DBNull.Value, 4);
+		Type(grid, 1, 1, "");
 		MsgBox.Close(DialogResult.OK);
 		Priv.Call(frm, "btnSave_Click", null, null);
-		Assert.Equal(new[] { "3行目 入力漏れです" }, MsgBox.Shown);
-		Assert.DoesNotContain(",4", Priv.Read("sys/mGroup.csv"));
+		Assert.Equal(new[] { "2行目 入力漏れです" }, MsgBox.Shown);
+		Assert.Contains("成長株", Priv.Read("sys/mGroup.csv"));
 		frm.Dispose();
 	}
 
@@ -118,21 +129,24 @@ public class PortfolioTest
 		DataGridView grid = Priv.Get<DataGridView>(frm, "dataGrid1");
 		Assert.Equal("149,500", grid[8, 0].Value);
 
-		((DataTable)grid.DataSource).Rows.Add("2024/01/10", "7203", "", "", "買", "200", "1000", "1000", "");
-		Priv.Call(frm, "dataGrid1_CellEndEdit", grid, new DataGridViewCellEventArgs(1, 1));
-		Priv.Call(frm, "dataGrid1_CellEndEdit", grid, new DataGridViewCellEventArgs(7, 1));
+		string[] sTrade = { "2024/01/10", "7203", null, null, "買", "200", "1000", "1000" };
+		for (int i = 0; i < sTrade.Length; i++) {
+			if (sTrade[i] != null) Type(grid, i, 1, sTrade[i]);
+		}
+		Assert.Equal(3, grid.RowCount);
 		Assert.Equal(new object[] { "トヨタ自動車", "輸送用機器", "-201,000" }, new[] { grid[2, 1].Value, grid[3, 1].Value, grid[8, 1].Value });
 
 		MsgBox.Close(DialogResult.OK);
 		Priv.Call(frm, "MenuItemTotal_Click", null, null);
 		Priv.Call(frm, "MenuItemSave_Click", null, null);
 		Assert.Equal(new[] { "収益 -51,500円", "保存しました" }, MsgBox.Shown);
-		Assert.Contains("\"2024/01/10\",\"7203\",\"トヨタ自動車\",\"輸送用機器\",\"買\",\"200\",\"1000\",\"1,000\",\"-201,000\"", Priv.Read("sys/tHistory.csv"));
+		Assert.Contains("\"2024/01/10\",\"7203\",\"トヨタ自動車\",\"輸送用機器\",\"買\",\"200\",\"1,000\",\"1,000\",\"-201,000\"", Priv.Read("sys/tHistory.csv"));
 
 		grid.ClearSelection();
 		grid.Rows[0].Selected = true;
 		Priv.Call(frm, "MenuItemDeleteRow_Click", null, null);
 		Assert.Equal(2, grid.RowCount);
+		Assert.Equal("2024/01/10", grid[0, 0].Value);
 		frm.Dispose();
 	}
 
@@ -147,7 +161,9 @@ public class PortfolioTest
 			frmMeigaraMaster master = Application.OpenForms.OfType<frmMeigaraMaster>().FirstOrDefault();
 			if (master == null) return;
 			Application.Idle -= idle;
-			((DataTable)Priv.Get<DataGridView>(master, "dataGrid1").DataSource).Rows.Add(1, 9984, "ソフトバンクグループ", 4, 100);
+			DataGridView masterGrid = Priv.Get<DataGridView>(master, "dataGrid1");
+			string[] sStock = { "1", "9984", "ソフトバンクグループ", "4", "100" };
+			for (int i = 0; i < sStock.Length; i++) Type(masterGrid, i, masterGrid.NewRowIndex - (i == 0 ? 0 : 1), sStock[i]);
 			Priv.Call(master, "btnSave_Click", null, null);
 			Priv.Call(master, "btnCancel_Click", null, null);
 		};
@@ -157,8 +173,7 @@ public class PortfolioTest
 		Assert.Equal(new[] { "保存しました。" }, MsgBox.Shown);
 
 		DataGridView grid = Priv.Get<DataGridView>(frm, "dataGrid1");
-		((DataTable)grid.DataSource).Rows.Add("2024/02/01", "9984", "", "", "買", "", "", "", "");
-		Priv.Call(frm, "dataGrid1_CellEndEdit", grid, new DataGridViewCellEventArgs(1, 1));
+		Type(grid, 1, 1, "9984");
 		Assert.Equal("ソフトバンクグループ", grid[2, 1].Value);
 		frm.Dispose();
 

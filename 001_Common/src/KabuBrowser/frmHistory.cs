@@ -369,6 +369,7 @@ namespace KabuBrowser
         {
             frmMeigaraMaster    frmMeigara = new frmMeigaraMaster();
             frmMeigara.ShowDialog( this );
+            frmMeigara.Dispose();
 
             // reload meigara master
             string sSQL = "";

@@ -46,10 +46,10 @@ namespace KabuBrowser
                 frm.Show();
                 frm.PostShow();
             });
-            AddButton("ポートフォリオ登録", delegate { new frmSamplingGroupLinkEntry().ShowDialog(this); });
+            AddButton("ポートフォリオ登録", delegate { using (Form frm = new frmSamplingGroupLinkEntry()) { frm.ShowDialog(this); } });
             AddButton("売買履歴", delegate { frmHistory.GetInstance().Show(); });
-            AddButton("データ取得", delegate { new frmDownload().ShowDialog(this); });
-            AddButton("ユーザ登録", delegate { new frmInputID().ShowDialog(this); });
+            AddButton("データ取得", delegate { using (Form frm = new frmDownload()) { frm.ShowDialog(this); } });
+            AddButton("ユーザ登録", delegate { using (Form frm = new frmInputID()) { frm.ShowDialog(this); } });
 
             LoadData();
         }

@@ -124,6 +124,7 @@ namespace KabuBrowser
         {
             Popup.frmSamplingGroupLinkEntry frm = new Popup.frmSamplingGroupLinkEntry("chart");
             frm.ShowDialog();
+            frm.Dispose();
 
             object[] param = AppStart.GetParam();
             if (param == null)

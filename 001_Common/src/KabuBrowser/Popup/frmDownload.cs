@@ -383,6 +383,7 @@ namespace KabuBrowser.Popup
             // blocked until the editor is closed.
             frmMeigaraMaster Popup = new frmMeigaraMaster();
             Popup.ShowDialog(this);
+            Popup.Dispose();
         }
         #endregion
     }

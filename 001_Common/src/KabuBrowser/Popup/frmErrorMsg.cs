@@ -42,7 +42,7 @@ namespace KabuBrowser.Popup
         /// </summary>
         public static void Show(Exception ex, string sPlace)
         {
-            new frmErrorMsg(ex, sPlace).ShowDialog();
+            using (frmErrorMsg frm = new frmErrorMsg(ex, sPlace)) { frm.ShowDialog(); }
         }
     }
 }

@@ -11,7 +11,7 @@ namespace KabuBrowser.Popup
     public class frmMeigaraMaster : Form
     {
         private System.Windows.Forms.Label label1;
-        private System.Windows.Forms.DataGridView dataGrid1;
+        private Common.DataGridViewEx dataGrid1;
         private System.Windows.Forms.Button btnSave;
         private System.Windows.Forms.Button btnCancel;
         private Common.CSVAccess m_db;
@@ -19,7 +19,7 @@ namespace KabuBrowser.Popup
         private void InitializeComponent()
         {
         this.label1 = new System.Windows.Forms.Label();
-        this.dataGrid1 = new System.Windows.Forms.DataGridView();
+        this.dataGrid1 = new Common.DataGridViewEx();
         this.btnSave = new System.Windows.Forms.Button();
         this.btnCancel = new System.Windows.Forms.Button();
         this.label1.AutoSize = true;

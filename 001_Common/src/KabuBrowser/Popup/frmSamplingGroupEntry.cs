@@ -12,7 +12,7 @@ namespace KabuBrowser.Popup
     {
         private System.ComponentModel.IContainer components = null;
         private System.Windows.Forms.Label label1;
-        private System.Windows.Forms.DataGridView dataGrid1;
+        private Common.DataGridViewEx dataGrid1;
         private System.Windows.Forms.Button btnSave;
         private System.Windows.Forms.Button btnCancel;
         private Common.CSVAccess m_db;
@@ -37,7 +37,7 @@ namespace KabuBrowser.Popup
         private void InitializeComponent()
         {
         this.label1 = new System.Windows.Forms.Label();
-        this.dataGrid1 = new System.Windows.Forms.DataGridView();
+        this.dataGrid1 = new Common.DataGridViewEx();
         this.btnSave = new System.Windows.Forms.Button();
         this.btnCancel = new System.Windows.Forms.Button();
         ((System.ComponentModel.ISupportInitialize)(this.dataGrid1)).BeginInit();
@@ -111,6 +111,7 @@ namespace KabuBrowser.Popup
                 Common.Logger.Error(e);
                 frmErrorMsg f = new frmErrorMsg(e);
                 f.ShowDialog();
+                f.Dispose();
             }
         }
         private void frmSamplingGroupEntry_Load(object sender, System.EventArgs e)

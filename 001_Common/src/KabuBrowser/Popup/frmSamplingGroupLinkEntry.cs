@@ -324,6 +324,7 @@ namespace KabuBrowser.Popup
         {
             frmSamplingGroupEntry frmSamplingGroupEntry = new frmSamplingGroupEntry();
             frmSamplingGroupEntry.ShowDialog(this);
+            frmSamplingGroupEntry.Dispose();
 
             // The group list is reloaded after the name editor closes, because groups may have
             // been added or renamed there.
