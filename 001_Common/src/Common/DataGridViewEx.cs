@@ -59,6 +59,9 @@ namespace Common
             base.OnColumnAdded(e);
         }
 
+        /// <summary>
+        /// 行のコレクションは、Remove でつないだデータの行を消すものにする
+        /// </summary>
         protected override DataGridViewRowCollection CreateRowsInstance()
         {
             return new RowCollection(this);
