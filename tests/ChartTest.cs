@@ -43,6 +43,11 @@ public class ChartTest
 			Priv.Get<Button>(dlg, "btnCancel").PerformClick();
 		};
 		Application.Idle += idle;
+		frmMenu menu = frmMenu.GetInstance();
+		menu.m_dsCredit = new CreditDataSet();
+		menu.m_dsBusiness = new BusinessDataSet();
+		menu.m_dsFinancial = new FinancialDataSet();
+		menu.m_dsCredit.Credit.Rows.Add("7203", "26/12/04", "1000", "2000", "1.5", "買い長");
 		frmStockGraph0 frm = new frmStockGraph0();
 		frm.Show();
 		frm.PostShow();
@@ -56,7 +61,19 @@ public class ChartTest
 		ToolStripMenuItem add = Priv.Get<ToolStripMenuItem>(frm, "MenuItemAddOkiniiri");
 		add.PerformClick();
 		add.PerformClick();
-		Assert.Single(Priv.Read("sys/tGroupLink.csv").Split('\n'), s => s.StartsWith("\"002\",1,7203,"));
+		// 空の枠の上から選んでも何も足さない
+		Priv.Call(frm, "picView_MouseMove", views[2], new MouseEventArgs(MouseButtons.None, 0, 300, 100, 0));
+		add.PerformClick();
+		Assert.Single(Priv.Read("sys/tGroupLink.csv").Split('\n'), s => s.StartsWith("\"002\","));
+
+		// 信用売買残のグラフは日付の無い日も描く
+		Priv.Call(frm, "picView_MouseMove", views[0], new MouseEventArgs(MouseButtons.None, 0, 50, 10, 0));
+		PictureBox picTrade = Priv.Get<PictureBox>(frm, "picTrade");
+		using (Bitmap bmp = new Bitmap(picTrade.Width, picTrade.Height))
+		using (Graphics g = Graphics.FromImage(bmp))
+		{
+			Priv.Call(frm, "picTrade_Paint", picTrade, new PaintEventArgs(g, picTrade.ClientRectangle));
+		}
 		frm.Dispose();
 	}
 
@@ -87,7 +104,7 @@ public class ChartTest
 		Assert.Equal(new long[] { 0, 5, 10, 300, 300, 3000, 3000 }, values.Select(v => Function.NumberMarume(v, 0)));
 		Assert.Equal(new long[] { 0, 5, 10, 400, 400, 3000, 4000 }, values.Select(v => Function.NumberMarume(v, 1)));
 		Assert.Equal(new long[] { 0, 0, 10, 340, 340, 3000, 3000 }, values.Select(v => Function.NumberMarume2(v, 0)));
-		Assert.Equal(new long[] { 0, 10, 11, 350, 350, 3100, 3100 }, values.Select(v => Function.NumberMarume2(v, 1)));
+		Assert.Equal(new long[] { 0, 10, 10, 340, 350, 3000, 3100 }, values.Select(v => Function.NumberMarume2(v, 1)));
 		Assert.Equal(new long[] { 0, 10, 10, 340, 350, 3000, 3010 }, values.Select(v => Function.NumberMultiple10(v)));
 		Assert.Equal(new long[] { 0, 5, 10, 340, 345, 3000, 3005 }, values.Select(v => Function.NumberMultiple5(v)));
 		Assert.Equal(5, Function.NumberMultiple5(3));

@@ -183,12 +183,12 @@ public class DownloadTest
 		string sDir = Path.Combine(Path.GetTempPath(), "kabu_k7_" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(Path.Combine(sDir, "src"));
 		Directory.CreateDirectory(Path.Combine(sDir, "out"));
-		string[] sFiles = { Path.Combine(sDir, "src", "1301.gif"), Path.Combine(sDir, "src", "極洋.txt") };
+		string[] sFiles = { Path.Combine(sDir, "src", "1301.gif"), Path.Combine(sDir, "src", "ゾーン.txt") };
 		File.WriteAllBytes(sFiles[0], new byte[] { 0x47, (byte)'[', (byte)']', 0, 255 });
 		File.WriteAllBytes(sFiles[1], SJIS.GetBytes("極洋 [水産]\r\n"));
 		try {
-			// 書き込みの時と同じく、Windows の形の区切りで渡す
-			string sPack = sDir + "\\out\\pack.bin";
+			// 書き込みの時と同じく、Windows の形の区切りで渡す。拡張子の 2 つある書庫、] を 2 バイト目に持つ字の名前
+			string sPack = sDir + "\\out\\pack.gz";
 			BinaryOperation.FileCombine(sPack, sFiles);
 			Assert.True(BinaryOperation.CreateCompress(sPack));
 			File.Delete(sPack);

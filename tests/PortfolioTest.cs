@@ -89,6 +89,7 @@ public class PortfolioTest
 		frm.Show();
 		Assert.Equal(new[] { "6758", "7203", "7267" }, Search(frm, ""));
 		Assert.Equal(new[] { "6758", "7267" }, Search(frm, "ソニー 本田"));
+		Assert.Equal(new[] { "6758" }, Search(frm, "ソニー  "));
 		Assert.Equal(new[] { "7203" }, Search(frm, "7203"));
 		Priv.Get<ComboBox>(frm, "cmbIndustry").SelectedIndex = 2;
 		Assert.Equal(new[] { "7203", "7267" }, Search(frm, ""));
@@ -128,6 +129,7 @@ public class PortfolioTest
 		frm.Show();
 		DataGridView grid = Priv.Get<DataGridView>(frm, "dataGrid1");
 		Assert.Equal("149,500", grid[8, 0].Value);
+		Assert.Null(((DataTable)grid.DataSource).GetChanges());
 
 		string[] sTrade = { "2024/01/10", "7203", null, null, "買", "200", "1000", "1000" };
 		for (int i = 0; i < sTrade.Length; i++) {
@@ -141,6 +143,13 @@ public class PortfolioTest
 		Priv.Call(frm, "MenuItemSave_Click", null, null);
 		Assert.Equal(new[] { "収益 -51,500円", "保存しました" }, MsgBox.Shown);
 		Assert.Contains("\"2024/01/10\",\"7203\",\"トヨタ自動車\",\"輸送用機器\",\"買\",\"200\",\"1,000\",\"1,000\",\"-201,000\"", Priv.Read("sys/tHistory.csv"));
+		Assert.Null(((DataTable)grid.DataSource).GetChanges());
+
+		// 買を売に変えると手数料を引き直す
+		grid.CurrentCell = grid[4, 1];
+		grid.BeginEdit(true);
+		((ComboBox)grid.EditingControl).SelectedIndex = 1;
+		Assert.Equal("199,000", grid[8, 1].Value);
 
 		grid.ClearSelection();
 		grid.Rows[0].Selected = true;

@@ -127,18 +127,18 @@ namespace Common
 				if(bCreateDir)
 				{
 					//フォルダを作るならファイル拡張子を除外
-					sOutDir = sFilename.Replace(Path.GetExtension(sFilename),"");
+					sOutDir = Path.ChangeExtension(sFilename,null);
 				}
 				else
 				{
 					//フォルダを作らないならファイル名以外を除外
-					sOutDir = Path.GetDirectoryName(sFilename.Replace(Path.GetExtension(sFilename),""));
+					sOutDir = Path.GetDirectoryName(Path.ChangeExtension(sFilename,null));
 				}
 			}
 			else
 			{
 				sOutDir = Application.StartupPath + @"\" + 
-					Path.GetFileName(sFilename).Replace(Path.GetExtension(sFilename),"");
+					Path.GetFileNameWithoutExtension(sFilename);
 			}
 			Directory.CreateDirectory(sOutDir);
 
@@ -183,7 +183,7 @@ namespace Common
 						lm < bydatasRead.Length;
 						lm++)
 					{
-						if(enc.GetString(bydatasRead,lm,1)=="]")
+						if(enc.GetString(bydatasRead,ln+sTmp.Length,lm+1-(ln+sTmp.Length)).EndsWith("]"))
 						{
 							sImageFile = enc.GetString(bydatasRead,ln+sTmp.Length,
 								lm-(ln+sTmp.Length));
@@ -271,7 +271,7 @@ namespace Common
 				return false;
 			}
 			//拡張子除外で出力ファイル（既存ファイルは削除される）
-			string srcZipFilename = sFilename.Replace(Path.GetExtension(sFilename),"");
+			string srcZipFilename = Path.ChangeExtension(sFilename,null);
 			File.Delete(srcZipFilename);
 
 			//圧縮ファイル入力用オブジェクトの作成
@@ -283,26 +283,32 @@ namespace Common
 			System.IO.Compression.GZipStream outGZip 
 				= new System.IO.Compression.GZipStream(fIn,
 				System.IO.Compression.CompressionMode.Decompress);
-			// Decompression copies one byte at a time until ReadByte returns -1 at the end of the
-			// stream.
-			while (true)
+			try
 			{
-				//圧縮ファイルから１バイトデータ読み込む
-				int ReadChar = outGZip.ReadByte();
-				if (ReadChar == -1)
+				// Decompression copies one byte at a time until ReadByte returns -1 at the end of the
+				// stream.
+				while (true)
 				{
-					//終了
-					break;
-				}
-				else
-				{    //出力ファイルへ読み込んだデータを書き込む
-					fOut.WriteByte((byte)ReadChar);
+					//圧縮ファイルから１バイトデータ読み込む
+					int ReadChar = outGZip.ReadByte();
+					if (ReadChar == -1)
+					{
+						//終了
+						break;
+					}
+					else
+					{    //出力ファイルへ読み込んだデータを書き込む
+						fOut.WriteByte((byte)ReadChar);
+					}
 				}
 			}
-			//後始末をする
-			outGZip.Close();
-			fIn.Close();
-			fOut.Close();
+			finally
+			{
+				//後始末をする
+				outGZip.Close();
+				fIn.Close();
+				fOut.Close();
+			}
 			return true;
 		}
 	}

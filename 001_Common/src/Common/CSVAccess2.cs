@@ -21,9 +21,9 @@ namespace Common
 		///	<exception cref="Exception">Exceptionオブジェクト</exception>
 		public static void ExecuteQuery(string sSql,DataSet outDS,string sPath)
 		{
+			OdbcConnection m_conn = null;					//!<　DBコネクション変数 
 			try
 			{
-				OdbcConnection m_conn = null;					//!<　DBコネクション変数 
 				OdbcCommand    m_dbCmd = null;					//!<　Fill用コマンド変数 
 				OdbcDataAdapter m_dbAdp = null;					//!<　Fill用DataAdapter変数 
 
@@ -45,14 +45,25 @@ namespace Common
 					m_dbAdp.Fill(outDS);
 				}
 			}
-			catch(OdbcException)
+			catch(OdbcException e1)
 			{
-				//該当するテーブルが無い場合
+				//該当するテーブルが無い場合のほかは投げる
+				if(e1.Errors.Count == 0 || e1.Errors[0].SQLState != "42S02")
+				{
+					throw new Exception(e1.Message,e1);
+				}
 			}
 			catch(Exception e1)
 			{
 				Console.WriteLine("ExecuteQuery() Error\n" + e1.StackTrace);
 				throw new Exception(e1.Message,e1);
+			}
+			finally
+			{
+				if(m_conn != null)
+				{
+					m_conn.Close();
+				}
 			}
 		}
 

@@ -37,7 +37,10 @@ namespace Common
             Bitmap bmp = new Bitmap(picChart.Width, picChart.Height);
             Graphics g = Graphics.FromImage(bmp);
             // 描画エリアを初期化
-            g.FillRectangle(new SolidBrush(Color.White), g.VisibleClipBounds);
+            g.FillRectangle(Brushes.White, g.VisibleClipBounds);
+            // 文字と破線のペンは描き終わりまで使い回す
+            Font font = new Font("ＭＳ ゴシック", 10);
+            Pen dotPen = DotLinePen1(Color.Gray);
             picChart.SuspendLayout();
 
             // X方向オフセット
@@ -45,9 +48,9 @@ namespace Common
 
             // 罫線
             int rule_interval = VIEW_HEIGHT / 4;
-            g.DrawLine(DotLinePen1(Color.Gray), 0, rule_interval, picChart.Width, rule_interval);
-            g.DrawLine(new Pen(Color.Gray, 1), 0, rule_interval * 2, picChart.Width, rule_interval * 2);
-            g.DrawLine(DotLinePen1(Color.Gray), 0, rule_interval * 3, picChart.Width, rule_interval * 3);
+            g.DrawLine(dotPen, 0, rule_interval, picChart.Width, rule_interval);
+            g.DrawLine(Pens.Gray, 0, rule_interval * 2, picChart.Width, rule_interval * 2);
+            g.DrawLine(dotPen, 0, rule_interval * 3, picChart.Width, rule_interval * 3);
 
             // 月、年表示
             bool isYear = false;
@@ -78,8 +81,8 @@ namespace Common
                     {
                         //月表示
                         g.DrawString(string.Format("{0}月", dsDealings.Dealings[i].Date.Month),
-                                            new Font("ＭＳ ゴシック", 10),
-                                            new SolidBrush(Color.Black),
+                                            font,
+                                            Brushes.Black,
                                             picChart.Width - x_offset - x_pos, picChart.Height-12);
                     }
                     if (dsDealings.Dealings[i].Date.Month == 1)
@@ -93,8 +96,8 @@ namespace Common
                             yearx = picChart.Width - 43;
                         }
                         g.DrawString(string.Format("{0}年", dsDealings.Dealings[i].Date.Year),
-                                                new Font("ＭＳ ゴシック", 10),
-                                                new SolidBrush(Color.Black),
+                                                font,
+                                                Brushes.Black,
                                                 yearx, picChart.Height-24);
                     }
                 }
@@ -117,13 +120,15 @@ namespace Common
                                 w = 2;
                             }
                         }
-                        g.DrawLine(new Pen(Color.Gray, w), picChart.Width - x_offset - x_pos, 18, 
+                        Pen pen = new Pen(Color.Gray, w);
+                        g.DrawLine(pen, picChart.Width - x_offset - x_pos, 18, 
                             picChart.Width - x_offset - x_pos, picChart.Height - 15);
+                        pen.Dispose();
                         isYear = false;
                     }
                     else
                     {
-                        g.DrawLine(DotLinePen1(Color.Gray), picChart.Width - x_offset - x_pos, 18, 
+                        g.DrawLine(dotPen, picChart.Width - x_offset - x_pos, 18, 
                             picChart.Width - x_offset - x_pos, picChart.Height - 15);
                     }
                 }
@@ -165,19 +170,19 @@ namespace Common
             max_dekidaka = Function.NumberMarume(max_dekidaka, 1);
 
             g.DrawString(max_dekidaka.ToString("###,###,###,###"),
-                                            new Font("ＭＳ ゴシック", 10),
-                                            new SolidBrush(Color.Blue),
+                                            font,
+                                            Brushes.Blue,
                                             5, 1);
             
             // The middle label is min + max / 2. This equals the midpoint only while min is 0.
             g.DrawString((min_dekidaka+(max_dekidaka/2)).ToString("###,###,###,###"),
-                                            new Font("ＭＳ ゴシック", 10),
-                                            new SolidBrush(Color.Blue),
+                                            font,
+                                            Brushes.Blue,
                                             5, picChart.Height/2f-10+4);
 
             g.DrawString(min_dekidaka.ToString("###,###,###,###"),
-                                            new Font("ＭＳ ゴシック", 10),
-                                            new SolidBrush(Color.Blue),
+                                            font,
+                                            Brushes.Blue,
                                             5, picChart.Height-16+3);
 
             // Every y value is scaled against this span. With min 0, max 1000 and height 176, a
@@ -200,13 +205,16 @@ namespace Common
                 int x2 = picChart.Width - x_offset - x_pos - m_iGInterval; ;
                 int y2 = picChart.Height - (int)((double)(dekidaka2 - min_dekidaka) / x_range * picChart.Height);
 
-                g.DrawLine(new Pen(Color.Blue, 1), x1, y1, x2, y2);
+                g.DrawLine(Pens.Blue, x1, y1, x2, y2);
             }
 
             // ビットマップを PictureBoxのイメージにセットする
+            if (picChart.Image != null) picChart.Image.Dispose();
             picChart.Image = bmp;
-            // Only the Graphics is disposed here. The bitmap is now the PictureBox image and must
-            // stay alive.
+            // The Graphics, font and pen are disposed here. The bitmap is now the PictureBox image
+            // and must stay alive; the one it replaced is disposed above.
+            font.Dispose();
+            dotPen.Dispose();
             g.Dispose();
             g = null;
             picChart.ResumeLayout(true);

@@ -194,7 +194,7 @@ namespace Common
                 else
                 {
                     long lCnt = (long)((long)(lValue / lCalc) * lCalc);
-                    lRet = lCnt + lCalc;
+                    lRet = (lCnt == lValue) ? lCnt : lCnt + lCalc;
                 }
             }
             return lRet;

@@ -121,7 +121,7 @@ namespace Common
 						if(_item1.SubItems[_column].Text != null && 0 < _item1.SubItems[_column].Text.Length
 							&& _item2.SubItems[_column].Text != null && 0 < _item2.SubItems[_column].Text.Length){
 							_result = int.Parse(_item1.SubItems[_column].Text)
-								- int.Parse(_item2.SubItems[_column].Text);
+								.CompareTo(int.Parse(_item2.SubItems[_column].Text));
 						} else if(_item1.SubItems[_column].Text == null || 0 >= _item1.SubItems[_column].Text.Length) {
 							_result = (_item2.SubItems[_column].Text == null || 0 >= _item2.SubItems[_column].Text.Length) ? 0 : 1;
 						} else {

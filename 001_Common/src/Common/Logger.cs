@@ -40,7 +40,7 @@ namespace Common
 			Console.WriteLine("-------------------------------------------------\n");
 
 			StackFrame sf = new StackFrame(true); 
-			Console.WriteLine(st.ToString());
+			Console.WriteLine(sMsg);
 		}
 
 		public static void Debug(string sMsg)

@@ -21,8 +21,9 @@ namespace Common
 		{
 			try
 			{
-				// The exception is created but never thrown, so the catch block never runs.
-				new Exception("Traceの取得");
+				// The exception carries the message and is thrown, so the catch block prints it
+				// with its trace.
+				throw new Exception(sMsg);
 			}
 			catch(Exception e1)
 			{
@@ -36,11 +37,11 @@ namespace Common
 		public void TestDebug(string sMsg)
 		{
 			//Exceptionの取得
-			Exception e1 = new Exception("Traceの取得");
+			Exception e1 = new Exception(sMsg);
 			Console.WriteLine("Exception=\n" + e1);
 
-			//Exceptionのスタックトレースをとる
-			string Trace = e1.StackTrace;
+			//スタックトレースをとる（投げていないExceptionには無い）
+			string Trace = new StackTrace(true).ToString();
 			Console.WriteLine("StackTrace=\n" + Trace);
 		}
 

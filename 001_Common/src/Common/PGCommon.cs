@@ -90,8 +90,12 @@ namespace Common
 			//画面位置保存
 			string sKeyName =oForm.GetType().Name;
 
-			// Position and size are saved as they are at that moment, including when the form is
-			// minimized.
+			// Position and size are saved as they are at that moment; a minimized form keeps the
+			// ones saved before.
+			if(((Form)oForm).WindowState == FormWindowState.Minimized)
+			{
+				return;
+			}
 			API.WritePrivateProfileString(sKeyName,"Left",((Form)oForm).Location.X.ToString(),Const.INI_ACTION);
 			API.WritePrivateProfileString(sKeyName,"Top",((Form)oForm).Location.Y.ToString(),Const.INI_ACTION);
 		

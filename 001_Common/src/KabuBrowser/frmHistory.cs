@@ -52,6 +52,7 @@ namespace KabuBrowser
             // Reuses the header-click handler, which ignores its arguments, so the grid shades
             // sell rows and fills every amount once on load.
             dataGrid1_ColumnHeaderMouseClick( null, null );
+            ( (DataTable)dataGrid1.DataSource ).AcceptChanges();
         }
 
         private void Initialize()
@@ -229,8 +230,8 @@ namespace KabuBrowser
 
             try
             {
-                // Changing buy/sell in the dropdown re-shades the row and flips the sign of the
-                // existing amount without recomputing it. A parse failure is swallowed, which
+                // Changing buy/sell in the dropdown re-shades the row and recomputes the existing
+                // amount for the new type, fee included. A parse failure is swallowed, which
                 // leaves the amount as it was.
                 if( cbObj.SelectedItem.ToString().IndexOf( "売" ) >= 0 )
                 {
@@ -239,7 +240,7 @@ namespace KabuBrowser
                     if( dataGrid1[8, dataGrid1.CurrentCell.RowIndex].Value.ToString() != ""  )
                     {
                         dataGrid1[8, dataGrid1.CurrentCell.RowIndex].Value =
-                            Math.Abs( long.Parse( dataGrid1[8, dataGrid1.CurrentCell.RowIndex].Value.ToString().Replace(",", "")) ).ToString( "#,##0" );
+                            Math.Abs( GetTotalMoney( "sale", dataGrid1.CurrentCell.RowIndex ) ).ToString( "#,##0" );
                     }
                     dataGrid1[8, dataGrid1.CurrentCell.RowIndex].Style.ForeColor = Color.Black;
                 }
@@ -250,7 +251,7 @@ namespace KabuBrowser
                     if( dataGrid1[8, dataGrid1.CurrentCell.RowIndex].Value.ToString() != ""  )
                     {
                         dataGrid1[8, dataGrid1.CurrentCell.RowIndex].Value =
-                            ( Math.Abs( long.Parse( dataGrid1[8, dataGrid1.CurrentCell.RowIndex].Value.ToString().Replace(",", "")) ) * -1 ).ToString( "#,##0" );
+                            ( Math.Abs( GetTotalMoney( "buy", dataGrid1.CurrentCell.RowIndex ) ) * -1 ).ToString( "#,##0" );
                     }
                     dataGrid1[8, dataGrid1.CurrentCell.RowIndex].Style.ForeColor = Color.Red;
                 }
@@ -316,6 +317,7 @@ namespace KabuBrowser
                 // over write
                 File.Copy( Const.PATH_SYS + "\\tHistory.csv_", Const.PATH_SYS + "\\tHistory.csv", true );
                 File.Delete( Const.PATH_SYS + "\\tHistory.csv_" );
+                ( (DataTable)dataGrid1.DataSource ).AcceptChanges();
             }
             catch( Exception exception )
             {
@@ -390,7 +392,7 @@ namespace KabuBrowser
         {
             // Asks once if any data row differs from what was loaded, then closes without saving
             // when the user confirms.
-            for ( int i = 0; i < dataGrid1.RowCount - 1; i++ )
+            for ( int i = 0; i < ( (DataTable)dataGrid1.DataSource ).Rows.Count; i++ )
             {
                 if ( ( (DataTable)dataGrid1.DataSource ).Rows[i].RowState != DataRowState.Unchanged )
                 {

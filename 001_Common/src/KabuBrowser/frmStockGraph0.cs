@@ -365,8 +365,10 @@ namespace KabuBrowser
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                Logger.Error(ex);
+                Popup.frmErrorMsg.Show(ex, this.GetType().Name + ".picViews_MouseDown()");
             }
         }
 
@@ -450,6 +452,7 @@ namespace KabuBrowser
                 {
                     picDealings.Top = ((PictureBox)sender).Top + VIEW_DEALINGS_OFFSET_H;
                     picDealings.Left = ((PictureBox)sender).Left;
+                    if (picDealings.Image != null) picDealings.Image.Dispose();
                     picDealings.Image = Image.FromFile((Const.PATH_DEKIDAKA + "\\" + m_Meigaras[no].code + Const.ChartExtension).Replace('\\', Path.DirectorySeparatorChar));
                     picDealings.Visible = true;
                 }
@@ -858,35 +861,37 @@ namespace KabuBrowser
 
             int bar;
             string [] split;
+            Font font = new Font("ＭＳ ゴシック", 8);
             for (bar = 0; bar < credit.Length; bar++)
             {
                 if ((picTrade.Width - 20 - (bar * WIDTH) < 5))
                 {
                     break;
                 }
-                split = credit[bar].date.Split('/');
-                e.Graphics.DrawString(split[0], new Font( "ＭＳ ゴシック",8), new SolidBrush(Color.Black), picTrade.Width - 20 - (bar * WIDTH)-3, picTrade.Height-20);
-                e.Graphics.DrawString(split[1], new Font("ＭＳ ゴシック", 8), new SolidBrush(Color.Black), picTrade.Width - 20 - (bar * WIDTH) - 3, picTrade.Height - 20 +10);
+                split = (credit[bar].date + "/").Split('/');    // 日付が空なら月日とも空
+                e.Graphics.DrawString(split[0], font, Brushes.Black, picTrade.Width - 20 - (bar * WIDTH)-3, picTrade.Height-20);
+                e.Graphics.DrawString(split[1], font, Brushes.Black, picTrade.Width - 20 - (bar * WIDTH) - 3, picTrade.Height - 20 +10);
 
                 if (Utils.IsNumbar(credit[bar].sale))
                 {
                     long sale = long.Parse(credit[bar].sale.Replace(",",""));
-                    e.Graphics.FillRectangle(new SolidBrush(Color.Red), new Rectangle(picTrade.Width - 20 - (bar * WIDTH), picTrade.Height - 20 - (int)(sale / win_one_rate), 4, (int)(sale / win_one_rate)));
+                    e.Graphics.FillRectangle(Brushes.Red, new Rectangle(picTrade.Width - 20 - (bar * WIDTH), picTrade.Height - 20 - (int)(sale / win_one_rate), 4, (int)(sale / win_one_rate)));
                 }
                 if (Utils.IsNumbar(credit[bar].buy))
                 {
                     long buy = long.Parse(credit[bar].buy.Replace(",", ""));
-                    e.Graphics.FillRectangle(new SolidBrush(Color.Blue), new Rectangle(picTrade.Width - 20 - (bar * WIDTH ) + 5, picTrade.Height - 20 - (int)(buy / win_one_rate), 4, (int)(buy / win_one_rate)));
+                    e.Graphics.FillRectangle(Brushes.Blue, new Rectangle(picTrade.Width - 20 - (bar * WIDTH ) + 5, picTrade.Height - 20 - (int)(buy / win_one_rate), 4, (int)(buy / win_one_rate)));
                 }
             }
 
             long maxvol = max / 1000;
             string vol = maxvol.ToString("#,##0");
-            e.Graphics.DrawString(vol+"千", new Font("ＭＳ ゴシック",8), new SolidBrush(Color.Black), picTrade.Width-10-(vol.Length*6) , 0);
+            e.Graphics.DrawString(vol+"千", font, Brushes.Black, picTrade.Width-10-(vol.Length*6) , 0);
             vol = (max/2 / 1000).ToString("#,##0");
-            e.Graphics.DrawString(vol + "千", new Font("ＭＳ ゴシック",8), new SolidBrush(Color.Black), picTrade.Width-10 - (vol.Length * 6),(picTrade.Height-20)/2-5);
-            e.Graphics.DrawString("月", new Font("ＭＳ ゴシック",8), new SolidBrush(Color.Black), picTrade.Width - 12 , picTrade.Height - 20);
-            e.Graphics.DrawString("日", new Font("ＭＳ ゴシック",8), new SolidBrush(Color.Black), picTrade.Width - 12 , picTrade.Height - 20+10);
+            e.Graphics.DrawString(vol + "千", font, Brushes.Black, picTrade.Width-10 - (vol.Length * 6),(picTrade.Height-20)/2-5);
+            e.Graphics.DrawString("月", font, Brushes.Black, picTrade.Width - 12 , picTrade.Height - 20);
+            e.Graphics.DrawString("日", font, Brushes.Black, picTrade.Width - 12 , picTrade.Height - 20+10);
+            font.Dispose();
         }
 
         #region[右クリックポップアップ]
@@ -909,6 +914,10 @@ namespace KabuBrowser
         private void MenuItemAddOkiniiri_Click(object sender, EventArgs e)
         {
             int no = this.m_iPageNo * m_picViews.Length + m_iClickPicIdx;
+            if (no >= m_Meigaras.Length)
+            {
+                return;
+            }
 
             //お気に入りグループに銘柄が存在するか
             string sql = "SELECT meigara_code FROM tGroupLink.csv WHERE group_code = '" + Const.GROUP_CODE_OKINIIRI + "' ";
@@ -1006,7 +1015,7 @@ namespace KabuBrowser
                     e = (start >= 5 && start + 3 <= m_Meigaras[i].characteristic.Length) ? m_Meigaras[i].characteristic.IndexOf("\r", start + 3) : -1;
                     if (e >= 0)
                     {
-                        m_Meigaras[i].company_url = m_Meigaras[i].characteristic.Substring(start, e - start - 1).Replace("\r", "").Replace("\n", "").Replace(" ", "");
+                        m_Meigaras[i].company_url = m_Meigaras[i].characteristic.Substring(start, e - start).Replace("\r", "").Replace("\n", "").Replace(" ", "");
                     }
                 }
 

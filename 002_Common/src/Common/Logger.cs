@@ -40,8 +40,8 @@ namespace Common
 			StackFrame sFrame;
 			sFrame = new StackFrame(true);
 
-			// Stackトレース名を表示する
-			Console.WriteLine(st.ToString());
+			// メッセージを表示する
+			Console.WriteLine(sMsg);
 		}
 
 		/// <summary>

@@ -16,8 +16,9 @@ namespace Common
 		{
 			string sMeth;
 			try {
-				// The exception is created but never thrown, so the catch block does not run.
-				new Exception("Traceの取得");
+				// The exception carries the message and is thrown, so the catch block prints it
+				// with its trace.
+				throw new Exception(sMsg);
 			}catch(Exception ex) {
 				Console.WriteLine("Exception=\n"+ex);
 				//展開されてるメチッドを見つける
@@ -30,11 +31,11 @@ namespace Common
 		public void TestDebug(string sMsg)
 		{
 			string sMeth;
-			// An exception that is never thrown has a null StackTrace.
-			Exception ex = new Exception("Traceの取得");
+			// An exception that is never thrown has a null StackTrace, so the trace is taken here.
+			Exception ex = new Exception(sMsg);
 			Console.WriteLine("Exception=\n"+ex);
 			//展開されてるメチッドを見つける
-			sMeth = ex.StackTrace;
+			sMeth = new StackTrace(true).ToString();
 			Console.WriteLine("StackTrace=\n" + sMeth);
 			 
 

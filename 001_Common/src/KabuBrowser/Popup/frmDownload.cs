@@ -239,9 +239,11 @@ namespace KabuBrowser.Popup
             }
             catch (Exception ex)
             {
-                // Any failure during download or unpacking is logged and shown here, not rethrown.
+                // Any failure during download or unpacking is logged and shown here; called from
+                // DownloadAction (no sender), it is rethrown for that to show and report.
                 // Files already unpacked before the failure stay in place.
                 Logger.Error(String.Format("{0}.btnDownload_Click() {1}", this.GetType().Name, ex.Message), ex);
+                if (sender == null) throw;
                 frmErrorMsg.Show(ex, String.Format("{0}.btnDownload_Click()", this.GetType().Name));
             }
         }
@@ -257,9 +259,7 @@ namespace KabuBrowser.Popup
         /// </summary>
         public bool DownloadAction()
         {
-            // A failure inside the click handler is caught and shown there, so this call returns
-            // true even when the download fails. The catch here only covers what escapes that
-            // handler.
+            // A failure inside the click handler is rethrown to here, shown, and returns false.
             try
             {
                 //-----------------------------------------------------------------

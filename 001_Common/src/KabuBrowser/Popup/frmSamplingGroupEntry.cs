@@ -95,8 +95,8 @@ namespace KabuBrowser.Popup
         #endregion
 
         /// <summary>
-        /// Any exception from Initialize is logged and shown in a dialog rather than thrown, so the
-        /// form still opens even when m_db was never created.
+        /// Any exception from Initialize is logged and shown in a dialog rather than thrown. When
+        /// m_db was never created, the form closes on Load.
         /// </summary>
         public frmSamplingGroupEntry() 
         {
@@ -116,6 +116,11 @@ namespace KabuBrowser.Popup
         }
         private void frmSamplingGroupEntry_Load(object sender, System.EventArgs e)
         {
+            if (m_db == null)
+            {
+                Close();
+                return;
+            }
             PreShow();
         }
         private void Initialize()
@@ -190,7 +195,7 @@ namespace KabuBrowser.Popup
             {
                 sb.Append(string.Format("\"{0}\",\"{1}\",{2}\r\n"
                     ,(dataGrid1[0,i].Value != DBNull.Value) ? dataGrid1[0,i].Value :(++menu_no).ToString()
-                    ,dataGrid1[1,i].Value.ToString()
+                    ,dataGrid1[1,i].Value.ToString().Replace("\"","\"\"")
                     ,dataGrid1[2,i].Value.ToString()
                     ));
             }
@@ -210,7 +215,7 @@ namespace KabuBrowser.Popup
         private void btnCancel_Click(object sender, System.EventArgs e)
         {
             int cnt =0;
-            for (int i=0;i<dataGrid1.RowCount-1;i++)
+            for (int i=0;i<((DataTable)dataGrid1.DataSource).Rows.Count;i++)
             {
                 if (((DataTable)dataGrid1.DataSource).Rows[i].RowState != DataRowState.Unchanged)
                     cnt++;

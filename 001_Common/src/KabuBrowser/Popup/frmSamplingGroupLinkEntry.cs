@@ -25,14 +25,16 @@ namespace KabuBrowser.Popup
             InitializeComponent();
             this.FormBorderStyle = FormBorderStyle.FixedSingle;
 
-            // Any error during setup is swallowed, so the form still opens. A failure here leaves
-            // m_db unset, and the queries in PreShow will then fail.
+            // Any error during setup is logged and shown. A failure here leaves m_db unset, and
+            // the form closes on Load instead of running the queries in PreShow.
             try
             {
                 Initialize();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Logger.Error(ex);
+                frmErrorMsg.Show(ex, this.GetType().Name);
             }
         }
 
@@ -47,8 +49,10 @@ namespace KabuBrowser.Popup
             {
                 Initialize();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Logger.Error(ex);
+                frmErrorMsg.Show(ex, this.GetType().Name);
             }
         }
 
@@ -57,6 +61,11 @@ namespace KabuBrowser.Popup
         /// </summary>
         private void frmSamplingGroupLinkEntry_Load(object sender, EventArgs e)
         {
+            if (m_db == null)
+            {
+                Close();
+                return;
+            }
             PreShow();
         }
 
@@ -194,13 +203,12 @@ namespace KabuBrowser.Popup
 
             string sArg = this.txtMeigara.Text;
                     // Full-width and half-width spaces are both turned into commas. Several words
-                    // then act as OR terms, but consecutive spaces leave empty terms, and an empty
-                    // term becomes a like '%%' clause that matches every name.
+                    // then act as OR terms; the empty terms that consecutive spaces leave are
+                    // dropped.
                     sArg = sArg.Replace("　", ",").Replace(" ", ",");
-            string[] sArgs;
-            if (this.txtMeigara.Text.Length > 0)
+            string[] sArgs = sArg.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            if (sArgs.Length > 0)
             {
-                sArgs = sArg.Split(',');
                 for (int i = 0; i < sArgs.Length; i++)
                 {
                     if (Utils.IsNumbar(sArgs[i]))
