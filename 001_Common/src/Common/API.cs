@@ -164,10 +164,10 @@ namespace Common
                 sNames = System.Text.Encoding.Default.GetString(baNames,0,(int)intReturn-1);
             }
             string[] saSectionArray = sNames.Split(new char[]{'\0'});
-            // When the first entry equals the sentinel default, nothing was read and an empty list
+            // When nothing was read, or the first entry equals the sentinel default, an empty list
             // is returned. A real section named DEFAULT_VALUE would also be treated as a read
             // error.
-            if(saSectionArray.Length > -1 && saSectionArray[0] != "DEFAULT_VALUE")	//読込エラー(INIファイルが無い)場合はカラ配列を返す
+            if(sNames != "" && saSectionArray[0] != "DEFAULT_VALUE")	//読込エラー(INIファイルが無い)場合はカラ配列を返す
             {
                 foreach(string sSectionName in saSectionArray)
                 {
@@ -197,7 +197,7 @@ namespace Common
                 sNames = System.Text.Encoding.Default.GetString(baNames,0,(int)intReturn-1);
             }
             string[] saKeyArray = sNames.Split(new char[]{'\0'});
-            if(saKeyArray.Length > -1 && saKeyArray[0] != "DEFAULT_VALUE")	//読込エラー(INIファイルが無い)場合はカラ配列を返す
+            if(sNames != "" && saKeyArray[0] != "DEFAULT_VALUE")	//読込エラー(INIファイルが無い)場合はカラ配列を返す
             {
                 foreach(string sKeyName in saKeyArray)
                 {

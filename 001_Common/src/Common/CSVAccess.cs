@@ -126,12 +126,13 @@ namespace Common
 		public int ExecuteNonQuery(string sSql)
 		{
 			int iRet = -1;
+			OdbcCommand cmd = null;
 
 			try
 			{
 				// Each call creates and disposes its own command, so the shared Fill command and
 				// its CommandText are left alone.
-				OdbcCommand cmd = m_conn.CreateCommand();
+				cmd = m_conn.CreateCommand();
 				cmd.CommandText = sSql;
 				cmd.CommandType = CommandType.Text;
 				iRet = cmd.ExecuteNonQuery();
@@ -143,6 +144,13 @@ namespace Common
 				Console.WriteLine("ExecuteNonQuery()\n" + e1);
 				Logger.Error("SQL=" + sSql,e1);
 				throw new Exception(e1.Message,e1);
+			}
+			finally
+			{
+				if(cmd != null)
+				{
+					cmd.Dispose();
+				}
 			}
 			return iRet;
 		}
@@ -172,14 +180,17 @@ namespace Common
 				}
 				
 				stwFile.Write(sb.ToString());
-				// The writer is closed only on success; after an exception it is left open until
-				// collected.
+				// The writer is closed here on success, and in finally after an exception.
 				stwFile.Close();
 			}
 			catch(Exception e1)
 			{
 				Console.WriteLine("CSVAdd() Error:" + e1.StackTrace);
 				throw new System.Exception("CSV レコード追加でエラー発生",e1);
+			}
+			finally
+			{
+				stwFile.Close();
 			}
 		}
 
@@ -197,10 +208,11 @@ namespace Common
 			//入力ファイル
 			StreamReader strFile = new StreamReader(sFileFullPath,Encoding.GetEncoding(932));
 			//出力ファイル
-			StreamWriter stwFile = new StreamWriter(sNewFileFullPath,false,Encoding.GetEncoding(932));
+			StreamWriter stwFile = null;
 
 			try
 			{
+				stwFile = new StreamWriter(sNewFileFullPath,false,Encoding.GetEncoding(932));
 				StringBuilder sb = new StringBuilder();
 				// Every line is read and kept in memory, then written to a ".new" file that
 				// replaces the original by delete, copy and delete.
@@ -245,6 +257,14 @@ namespace Common
 				Console.WriteLine("CSVUpdate() Error:" + e1.StackTrace);
 				throw new System.Exception("CSV レコード更新でエラー発生",e1);
 			}
+			finally
+			{
+				strFile.Close();
+				if(stwFile != null)
+				{
+					stwFile.Close();
+				}
+			}
 		}
 
 		/// <summary>
@@ -261,10 +281,11 @@ namespace Common
 			//入力ファイル
 			StreamReader strFile = new StreamReader(sFileFullPath,Encoding.GetEncoding(932));
 			//出力ファイル
-			StreamWriter stwFile = new StreamWriter(sNewFileFullPath,false,Encoding.GetEncoding(932));
+			StreamWriter stwFile = null;
 
 			try
 			{
+				stwFile = new StreamWriter(sNewFileFullPath,false,Encoding.GetEncoding(932));
 				StringBuilder sb = new StringBuilder();
 				while(strFile.Peek() > -1)
 				{
@@ -300,6 +321,14 @@ namespace Common
 			{
 				Console.WriteLine("CSVDelete() Error:" + e1.StackTrace);
 				throw new System.Exception("CSV レコード削除でエラー発生",e1);
+			}
+			finally
+			{
+				strFile.Close();
+				if(stwFile != null)
+				{
+					stwFile.Close();
+				}
 			}
 		}
 
@@ -339,6 +368,10 @@ namespace Common
 			{
 				Console.WriteLine("saveText() Error:" + e1.StackTrace);
 				throw new System.Exception("CSV ファイル作成でエラー発生",e1);
+			}
+			finally
+			{
+				stwFile.Close();
 			}
 		}
 

@@ -34,7 +34,7 @@ namespace Common
 			{
 				int iKeyNo = int.Parse(sKeyNo);
 				//キー項目とあっているか
-				if(sItems[iKeyNo] == (string)(m_hashKey[sKeyNo]))
+				if(iKeyNo < sItems.Length && sItems[iKeyNo] == (string)(m_hashKey[sKeyNo]))
 				{
 					iKeyCounter++;
 				}

@@ -228,7 +228,7 @@ namespace Common
                     strLine = str.Substring(start, i - start);
                     if (strLine.StartsWith("\"") && strLine.EndsWith("\""))
                     {
-                        strLine = strLine.Substring(1, strLine.Length - 2);
+                        strLine = strLine.Substring(1, strLine.Length - 2).Replace("\"\"", "\"");
                     }
                     items.Add(strLine);
 
@@ -249,7 +249,7 @@ namespace Common
                 strLine = str.Substring(start, i - start);
                 if (strLine.StartsWith("\"") && strLine.EndsWith("\""))
                 {
-                    strLine = strLine.Substring(1, strLine.Length - 2);
+                    strLine = strLine.Substring(1, strLine.Length - 2).Replace("\"\"", "\"");
                 }
                 items.Add(strLine);
             }

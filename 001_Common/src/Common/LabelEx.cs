@@ -39,7 +39,10 @@ namespace Common
                 this.Font.Size * 1.35f,
                 new Point(0 , 0),
                 StringFormat.GenericDefault);
+            Region oldRegion = this.Region;
             this.Region = new Region(gpath);
+            if (oldRegion != null) oldRegion.Dispose();
+            gpath.Dispose();
             this.BackColor = this.ForeColor;
             this.Text = null;
         }
