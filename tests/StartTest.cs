@@ -97,6 +97,31 @@ public class StartTest
 	}
 
 	[Fact]
+	public void PostSendsNamesAndEncodedValues()
+	{
+		System.Net.Sockets.TcpListener free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		free.Start();
+		string sUrl = "http://127.0.0.1:" + ((System.Net.IPEndPoint)free.LocalEndpoint).Port + "/";
+		free.Stop();
+		System.Net.HttpListener listener = new System.Net.HttpListener();
+		listener.Prefixes.Add(sUrl);
+		listener.Start();
+		string sBody = null;
+		listener.BeginGetContext(ar => {
+			System.Net.HttpListenerContext ctx = listener.EndGetContext(ar);
+			sBody = new StreamReader(ctx.Request.InputStream).ReadToEnd();
+			ctx.Response.OutputStream.Write(new byte[] { (byte)'O', (byte)'K' }, 0, 2);
+			ctx.Response.Close();
+		}, null);
+		try {
+			Assert.Equal("OK", WebAccess.GetContentPost(sUrl + "revdat.aspx", new[] { "id=A1", "name=株" }));
+			Assert.Equal("id=A1&name=%8a%94", sBody);
+		} finally {
+			listener.Stop();
+		}
+	}
+
+	[Fact]
 	public void ExtractRefusesMissingFile()
 	{
 		var ex = Assert.Throws<ApplicationException>(() =>

@@ -78,7 +78,7 @@ namespace Common
 			}
 
 			// 空白文字があるとき，ダブルクオートをつける
-			if (archiveFile.IndexOf(' ') > 0) 
+			if (archiveFile.IndexOf(' ') >= 0) 
 			{
 				archiveFile = '"' + archiveFile + '"';
 			}
@@ -92,7 +92,7 @@ namespace Common
 			}
 
 			// 空白文字があるとき，ダブルクオートをつける
-			if (extractDir.IndexOf(' ') > 0) 
+			if (extractDir.IndexOf(' ') >= 0) 
 			{
 				extractDir = '"' + extractDir + '"';
 			}
@@ -145,16 +145,15 @@ namespace Common
 			}
 
 			// 空白文字があるとき，ダブルクオートをつける
-			if (sDir.IndexOf(' ') > 0) 
+			if (sDir.IndexOf(' ') >= 0) 
 			{
 				sDir = '"' + sDir + '"';
 			}
 
 			// 圧縮パス
 			String archFile;
-			// The archive is written into the folder being packed, and after a space the quote
-			// lands mid-path.
-			archFile = sDir  + @"compress.lzh";
+			// The archive is written into the folder being packed, quoted as a whole.
+			archFile = '"' + sDir.Trim('"') + @"compress.lzh" + '"';
 
 			// 圧縮実行
 			int result = Unlha(0, String.Format(@"a {0} -x1r2a2 {1}",archFile,  sDir), null, 0);

@@ -147,9 +147,9 @@ namespace Common
         /// <returns></returns>
         public static bool IsWeekChange(DateTime dateBefore, DateTime dateAfter)
         {
-            // A gap of 7 or more whole days always spans a week boundary. Days truncates, so 6
-            // days 23 hours still counts as 6.
-            if ((dateAfter - dateBefore).Days >= 7)
+            // A gap of 7 or more calendar days always spans a week boundary; the time of day is
+            // not counted.
+            if ((dateAfter.Date - dateBefore.Date).Days >= 7)
             {
                 return true;
             }

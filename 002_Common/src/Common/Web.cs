@@ -45,9 +45,10 @@ namespace Common {
 		public static bool Download(string sUrl, string sFilename, System.Text.Encoding enc) {
 			string sHTML = null;
 			WebClient wcl = new WebClient();
+			Stream stream = null;
+			StreamReader reader = null;
 			try {
-				Stream stream = wcl.OpenRead(sUrl);
-				StreamReader reader = null;
+				stream = wcl.OpenRead(sUrl);
 				if (enc == null) {
 					reader = new StreamReader(stream);
 				} else {
@@ -70,15 +71,19 @@ namespace Common {
 				Console.WriteLine(ex.StackTrace);
 				return false;
 			} finally {
+				if (reader != null) reader.Close();
+				if (stream != null) stream.Close();
 				if (wcl != null) wcl.Dispose();
 			}
 			return true;
 		}
 		public static bool Download(string sUrl, string sFilename, string sMode) {
 			WebClient wcl = new WebClient();
+			Stream stream = null;
+			FileStream fs = null;
 			try {
-				Stream stream = wcl.OpenRead(sUrl);
-				FileStream fs = new FileStream(sFilename, (sMode == null || sMode.ToLower() == "new") ? FileMode.Create : FileMode.Append, FileAccess.Write);
+				stream = wcl.OpenRead(sUrl);
+				fs = new FileStream(sFilename, (sMode == null || sMode.ToLower() == "new") ? FileMode.Create : FileMode.Append, FileAccess.Write);
 				const int SIZE = 1024;
 				Byte[] arry = new Byte[SIZE];
 				int rsize = 0;
@@ -91,6 +96,8 @@ namespace Common {
 				Console.WriteLine(ex.StackTrace);
 				return false;
 			} finally {
+				if (fs != null) fs.Close();
+				if (stream != null) stream.Close();
 				if (wcl != null) wcl.Dispose();
 			}
 			return true;
@@ -127,7 +134,10 @@ namespace Common {
 
 				string sParamString = "";
 				for (int i = 0; i < sParams.Length; i++) {
-					sParamString += (sParamString == "" ? "" : "&") + HttpUtility.UrlEncode(sParams[i], Encoding.GetEncoding("shift_jis"));
+					// name=value の名前と値をそれぞれエンコードする
+					string[] aParam = sParams[i].Split(new char[] { '=' }, 2);
+					sParamString += (sParamString == "" ? "" : "&") + HttpUtility.UrlEncode(aParam[0], Encoding.GetEncoding("shift_jis"))
+						+ (aParam.Length > 1 ? "=" + HttpUtility.UrlEncode(aParam[1], Encoding.GetEncoding("shift_jis")) : "");
 				}
 
 				// Create a byte array of the params
@@ -164,6 +174,7 @@ namespace Common {
 
 		public static string GetContentPost(string sUrl, string[] sParams, string sFilename) {
 			string sReturnHTML = null;
+			FileStream fs = null;
 			// Prepare web request...
 			try {
 				string path = sFilename;
@@ -179,11 +190,11 @@ namespace Common {
 
 				string sHeaderContent = "";
 				for (int i = 0; i < sParams.Length; i++) {
-					string[] aParam = sParams[i].Split('=');
+					string[] aParam = sParams[i].Split(new char[] { '=' }, 2);
 
 					sHeaderContent =
 						sHeaderContent + "Content-Disposition: form-data; name=\"" + aParam[0] + "\"\r\n\r\n" +
-																   aParam[1] + "\r\n";
+																   (aParam.Length > 1 ? aParam[1] : "") + "\r\n";
 					sHeaderContent = sHeaderContent + "--" + boundary + "\r\n";
 				}
 				String header =
@@ -196,10 +207,10 @@ namespace Common {
 
 				byte[] bHeader = enc.GetBytes(header);
 
-				header = "\r\n--" + boundary + "\r\n";
+				header = "\r\n--" + boundary + "--\r\n";
 				byte[] bTrailer = enc.GetBytes(header);
 
-				FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read);
+				fs = new FileStream(path, FileMode.Open, FileAccess.Read);
 
 				request.ContentLength =
 					bHeader.Length +
@@ -234,6 +245,8 @@ namespace Common {
 			} catch (Exception ex) {
 				Console.WriteLine(ex.StackTrace);
 				return null;
+			} finally {
+				if (fs != null) fs.Close();
 			}
 			return sReturnHTML;
 		}
@@ -253,6 +266,8 @@ namespace Common {
 		}
 
 		public static void GetContentPost(Uri uri, string[] sParams, string sFilename) {
+			Stream st = null;
+			FileStream fsw = null;
 
 			try {
 
@@ -279,9 +294,9 @@ namespace Common {
 				// Read the response from the web server.
 				HttpWebResponse myResponse = (HttpWebResponse)myRequest.GetResponse();
 
-				Stream st = myResponse.GetResponseStream();
+				st = myResponse.GetResponseStream();
 
-				FileStream fsw = new FileStream(sFilename, FileMode.Create, FileAccess.Write);
+				fsw = new FileStream(sFilename, FileMode.Create, FileAccess.Write);
 				const int SIZE = 1024;
 				Byte[] arry = new Byte[SIZE];
 				int rsize = 0;
@@ -295,6 +310,9 @@ namespace Common {
 			} catch (Exception ex) {
 				Console.WriteLine(ex.StackTrace);
 				throw new Exception("ダウンロードエラー", ex);
+			} finally {
+				if (fsw != null) fsw.Dispose();
+				if (st != null) st.Close();
 			}
 		}
 	}
