@@ -34,9 +34,10 @@ public class MyDiaryTest
 	public void DiaryWithAttachments()
 	{
 		File.Delete(string.Format(Const.FILENAME_DATA, Application.StartupPath));
+		if (Directory.Exists(Application.StartupPath + "/img")) Directory.Delete(Application.StartupPath + "/img", true);
 		string sDir = Path.Combine(Path.GetTempPath(), "mydiary");
 		Directory.CreateDirectory(sDir);
-		string[] sFiles = { sDir + "/a.png", sDir + "/b.png", sDir + "/note.txt", sDir + "/c.png" };
+		string[] sFiles = { sDir + "/a.png", sDir + "/b.png", sDir + "/note.txt", sDir + "/c,d.png" };
 		new Bitmap(4, 4).Save(sFiles[0]);
 		new Bitmap(5, 5).Save(sFiles[1]);
 		File.WriteAllText(sFiles[2], "memo");
@@ -51,8 +52,8 @@ public class MyDiaryTest
 			Priv.Call(f, "btnSave_Click", null, EventArgs.Empty);
 			Assert.Equal(new[] { "登録しました。" }, MsgBox.Shown);
 
-			// 未保存の変更があれば問い合わせ、Cancel なら日付はそのまま
-			Priv.Call(f, "txtDiary_KeyDown", null, new KeyEventArgs(Keys.A));
+			// 未保存の変更 (題だけでも) があれば問い合わせ、Cancel なら日付はそのまま
+			Priv.Get<ComboBox>(f, "cmbTitol").Text = "旅行";
 			MsgBox.Close(DialogResult.Cancel);
 			Priv.Call(f, "btnLeft_Click", null, EventArgs.Empty);
 			Assert.Equal(new[] { "変更内容は登録されません。よろしいですか" }, MsgBox.Shown);
@@ -64,13 +65,13 @@ public class MyDiaryTest
 
 			Assert.Equal("旅行, \"初日\"", Priv.Get<ComboBox>(f, "cmbTitol").Text);
 			Assert.Equal(new[] { "晴れ, \"暑い\"", "二行目" }, Priv.Get<TextBox>(f, "txtDiary").Lines);
-			Assert.Equal(new object[] { "a.png", "b.png", "note.txt", "c.png" }, lst.Items.Cast<object>());
+			Assert.Equal(new object[] { "a.png", "b.png", "note.txt", "c,d.png" }, lst.Items.Cast<object>());
 			PictureBox pic0 = Priv.Get<PictureBox>(f, "pictureBox0"), pic1 = Priv.Get<PictureBox>(f, "pictureBox1");
 			Assert.Equal(new object[] { "a.png", "b.png", 4, 5 }, new object[] { pic0.Tag, pic1.Tag, pic0.Image.Width, pic1.Image.Width });
-			Assert.True(File.Exists(string.Format(Const.FILENAME_IMAGE, Application.StartupPath, DateTime.Now.ToString("MMdd"), "note.txt")));
+			Assert.True(File.Exists(string.Format(Const.FILENAME_IMAGE, Application.StartupPath, DateTime.Now.ToString("yyyyMMdd"), "note.txt")));
 
 			Priv.Call(f, "btnPictureRight_Click", null, EventArgs.Empty);
-			Assert.Equal(new object[] { "b.png", "c.png" }, new[] { pic0.Tag, pic1.Tag });
+			Assert.Equal(new object[] { "b.png", "c,d.png" }, new[] { pic0.Tag, pic1.Tag });
 			Priv.Call(f, "btnPictureLeft_Click", null, EventArgs.Empty);
 			Assert.Equal(new object[] { "a.png", "b.png" }, new[] { pic0.Tag, pic1.Tag });
 
@@ -80,7 +81,7 @@ public class MyDiaryTest
 			Priv.Call(f, "btnSave_Click", null, EventArgs.Empty);
 			Priv.Call(f, "btnRight_Click", null, EventArgs.Empty);
 			Priv.Call(f, "btnLeft_Click", null, EventArgs.Empty);
-			Assert.Equal(new object[] { "a.png", "b.png", "c.png" }, lst.Items.Cast<object>());
+			Assert.Equal(new object[] { "a.png", "b.png", "c,d.png" }, lst.Items.Cast<object>());
 		});
 	}
 

@@ -20,13 +20,19 @@ namespace Common
 			StreamWriter sw = new StreamWriter(fileName, false, Encoding.GetEncoding("Shift-JIS"));
 			// Console output is redirected so the one-argument ToCSV writes into the file.
 			Console.SetOut( sw );
-			this.ToCSV( dArray );
-			// Console output goes back to standard output before the file writer is closed.
-			// AutoFlush makes later console writes appear at once.
-			StreamWriter sw1 = new StreamWriter( Console.OpenStandardOutput(), Encoding.GetEncoding("Shift-JIS") );
-			sw1.AutoFlush = true;
-			Console.SetOut( sw1 );
-			sw.Close();
+			try
+				{
+				this.ToCSV( dArray );
+				}
+			finally
+				{
+				// Console output goes back to standard output before the file writer is closed,
+				// also after an error. AutoFlush makes later console writes appear at once.
+				StreamWriter sw1 = new StreamWriter( Console.OpenStandardOutput(), Encoding.GetEncoding("Shift-JIS") );
+				sw1.AutoFlush = true;
+				Console.SetOut( sw1 );
+				sw.Close();
+				}
 			}
 		/// <summary>
 		/// 配列をCSVで出力する

@@ -168,6 +168,8 @@ namespace Common
 			catch( Exception e5 )
 			{
 				Console.WriteLine("DBText.Update()"+e5.Message);
+				// 途中で失敗したら元のファイルを残す
+				bRet = false;
 				return false;
 			}
 			finally

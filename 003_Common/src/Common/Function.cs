@@ -92,7 +92,7 @@ namespace Common
 		{
 			// Takes the parent of the given file path, so the file itself is never created.
 			string sDummy  = Path.GetDirectoryName(_sFilename);
-			if(Directory.Exists(sDummy) == false)
+			if(!string.IsNullOrEmpty(sDummy) && Directory.Exists(sDummy) == false)
 			{
 				Directory.CreateDirectory(sDummy);
 			}

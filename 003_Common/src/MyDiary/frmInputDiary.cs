@@ -158,6 +158,7 @@ namespace MyDiary
 			this.txtDiary.TabIndex = 4;
 			this.toolTip1.SetToolTip(this.txtDiary, "日記を記載してください");
 			this.txtDiary.KeyDown += new System.Windows.Forms.KeyEventHandler(this.txtDiary_KeyDown);
+			this.txtDiary.TextChanged += new System.EventHandler(this.txtDiary_TextChanged);
 			// 
 			// lstTenpu
 			// 
@@ -254,6 +255,7 @@ namespace MyDiary
 			this.cmbTitol.TabIndex = 0;
 			this.cmbTitol.Text = "タイトル等のフリーエリアです。右クリックで編集できます。";
 			this.cmbTitol.MouseDown += new System.Windows.Forms.MouseEventHandler(this.cmbTitol_MouseDown);
+			this.cmbTitol.TextChanged += new System.EventHandler(this.txtDiary_TextChanged);
 			// 
 			// contextMenu1
 			// 
@@ -392,8 +394,8 @@ namespace MyDiary
 			//--------------------------------------
 			try
 				{
-				// The key is the date as yyyyMMdd. Fields are 0 key, 1 comma-joined attachment
-				// names, 2 title, 3 text.
+				// The key is the date as yyyyMMdd. Fields are 0 key, 1 attachment names as one
+				// CSV line, 2 title, 3 text.
 				string[] sItems = m_db.SelectAll(this.m_dtNow.ToString("yyyyMMdd"));
 				if (sItems != null)
 					{
@@ -402,7 +404,7 @@ namespace MyDiary
 					//--------------------------------------
 					txtDiary.Text = sItems[3];
 					//--------------------------------------
-					string[] sTenpu = sItems[1].Split(',');
+					string[] sTenpu = Common.CSVAnalysis.RestoreCSVLine(sItems[1]);
 
 					int iPict = 0;						// カウント用
 
@@ -417,7 +419,7 @@ namespace MyDiary
 							//
 							string sFileName = string.Format(Common.Const.FILENAME_IMAGE
 									, System.Windows.Forms.Application.StartupPath
-									, this.m_dtNow.ToString("MMdd")
+									, this.m_dtNow.ToString("yyyyMMdd")
 									, lstTenpu.Items[i]);
 
 							// Hashtable.Add throws on a repeated name. The catch below shows the
@@ -449,6 +451,12 @@ namespace MyDiary
 		private void txtDiary_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 			{
 			// Any key, including navigation keys, marks the entry as changed.
+			this.m_bModify = true;
+			}
+
+		private void txtDiary_TextChanged(object sender, System.EventArgs e)
+			{
+			// 本文・題の変更（貼り付け、一覧からの選択を含む）
 			this.m_bModify = true;
 			}
 
@@ -565,10 +573,10 @@ namespace MyDiary
 				string sTempu = "";
 				if (lstTenpu.Items.Count > 0)
 					{
-					sTempu += lstTenpu.Items[0].ToString();
+					sTempu += Common.CSVAnalysis.CreateCSVItem(lstTenpu.Items[0].ToString());
 					for (int i = 1; i < lstTenpu.Items.Count; i++)
 						{
-						sTempu += "," + lstTenpu.Items[i].ToString();
+						sTempu += "," + Common.CSVAnalysis.CreateCSVItem(lstTenpu.Items[i].ToString());
 						}
 					}
 				sItems[1] = sTempu;
@@ -589,11 +597,11 @@ namespace MyDiary
 					{
 					string sFileName = string.Format(Common.Const.FILENAME_IMAGE
 							, System.Windows.Forms.Application.StartupPath
-							, this.m_dtNow.ToString("MMdd")
+							, this.m_dtNow.ToString("yyyyMMdd")
 							, lstTenpu.Items[i]);
 					string sFile = (string)hashTempu[lstTenpu.Items[i].ToString()];
 					// Paths under the startup folder are taken as copies already made. Other files
-					// are copied, overwriting, to the per-day MMdd path.
+					// are copied, overwriting, to the per-day yyyyMMdd path.
 					if( ! sFile.StartsWith( System.Windows.Forms.Application.StartupPath ) )
 						{
 						Common.Function.createDirectory(sFileName);
@@ -636,7 +644,7 @@ namespace MyDiary
 			{
 			try
 				{
-				if (((PictureBox)sender).Tag == null)
+				if (((PictureBox)sender).Tag == null || (string)((PictureBox)sender).Tag == "")
 					return;
 				string sFile = (string)hashTempu[(string)((PictureBox)sender).Tag];
 				System.Diagnostics.Process p = System.Diagnostics.Process.Start(sFile);
@@ -680,6 +688,8 @@ namespace MyDiary
 				string t0 = (string)pictureBoxs[0].Tag;
 				string t1 = (string)pictureBoxs[1].Tag;
 
+				pictureBoxs[0].Image.Dispose();
+				pictureBoxs[1].Image.Dispose();
 				pictureBoxs[0].Image = null;
 				pictureBoxs[1].Image = null;
 				//--------------------------------------
@@ -729,6 +739,9 @@ namespace MyDiary
 					pictureBoxs[1].Image = imgW1;
 					pictureBoxs[1].Tag = t1;
 					}
+				// 使わなかった控えを捨てる
+				if (pictureBoxs[0].Image != imgW0 && pictureBoxs[1].Image != imgW0) imgW0.Dispose();
+				if (pictureBoxs[0].Image != imgW1 && pictureBoxs[1].Image != imgW1) imgW1.Dispose();
 				}
 			catch (Exception ex)
 				{
@@ -767,6 +780,8 @@ namespace MyDiary
 				string t0 = (string)pictureBoxs[0].Tag;
 				string t1 = (string)pictureBoxs[1].Tag;
 
+				pictureBoxs[0].Image.Dispose();
+				pictureBoxs[1].Image.Dispose();
 				pictureBoxs[0].Image = null;
 				pictureBoxs[1].Image = null;
 				//--------------------------------------
@@ -819,6 +834,9 @@ namespace MyDiary
 					pictureBoxs[0].Image = imgW1;
 					pictureBoxs[0].Tag = t1;
 					}
+				// 使わなかった控えを捨てる
+				if (pictureBoxs[0].Image != imgW0 && pictureBoxs[1].Image != imgW0) imgW0.Dispose();
+				if (pictureBoxs[0].Image != imgW1 && pictureBoxs[1].Image != imgW1) imgW1.Dispose();
 				}
 			catch (Exception ex)
 				{
@@ -830,8 +848,8 @@ namespace MyDiary
 			{
 			if (e.Button == MouseButtons.Right)
 				{
-				// e holds combo-box coordinates, but the menu is shown relative to the form.
-				this.contextMenu1.Show(this, new Point(e.X, e.Y + 20));
+				// e holds combo-box coordinates, so the menu is shown relative to the combo box.
+				this.contextMenu1.Show(cmbTitol, new Point(e.X, e.Y + 20));
 				}
 			}
 
@@ -861,17 +879,19 @@ namespace MyDiary
 			}
 
 		/// <summary>
-		/// Loads the whole image just to test it, and throws the result away.
+		/// Loads the whole image just to test it, and disposes it.
 		/// </summary>
 		private bool IsImageFile(string sFileName)
 			{
 			//--------------------------------------
 			// ファイルが画像じゃない場合は終了
 			//--------------------------------------
-			if (Common.Function.GetTenpuImage(sFileName) == null)
+			Image img = Common.Function.GetTenpuImage(sFileName);
+			if (img == null)
 				{
 				return false;
 				}
+			img.Dispose();
 			return true;
 			}
 		}
