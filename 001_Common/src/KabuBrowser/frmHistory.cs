@@ -52,7 +52,10 @@ namespace KabuBrowser
             // Reuses the header-click handler, which ignores its arguments, so the grid shades
             // sell rows and fills every amount once on load.
             dataGrid1_ColumnHeaderMouseClick( null, null );
-            foreach ( DataRow row in ( (DataTable)dataGrid1.DataSource ).Select( "", "", DataViewRowState.CurrentRows | DataViewRowState.Deleted ) ) { row.AcceptChanges(); }
+            foreach ( DataRow row in ( (DataTable)dataGrid1.DataSource ).Select( "", "", DataViewRowState.CurrentRows | DataViewRowState.Deleted ) )
+            {
+                row.AcceptChanges();
+            }
         }
 
         private void Initialize()
@@ -317,7 +320,10 @@ namespace KabuBrowser
                 // over write
                 File.Copy( Const.PATH_SYS + "\\tHistory.csv_", Const.PATH_SYS + "\\tHistory.csv", true );
                 File.Delete( Const.PATH_SYS + "\\tHistory.csv_" );
-                foreach ( DataRow row in ( (DataTable)dataGrid1.DataSource ).Select( "", "", DataViewRowState.CurrentRows | DataViewRowState.Deleted ) ) { row.AcceptChanges(); }
+                foreach ( DataRow row in ( (DataTable)dataGrid1.DataSource ).Select( "", "", DataViewRowState.CurrentRows | DataViewRowState.Deleted ) )
+                {
+                    row.AcceptChanges();
+                }
             }
             catch( Exception exception )
             {
