@@ -152,8 +152,9 @@ namespace Common
 
 			// 圧縮パス
 			String archFile;
-			// The archive is written into the folder being packed, quoted as a whole.
-			archFile = '"' + sDir.Trim('"') + @"compress.lzh" + '"';
+			// The archive is written beside the folder being packed (in its parent), quoted as a whole.
+			archFile = sDir.Trim('"').TrimEnd('\\');
+			archFile = '"' + archFile.Substring(0, archFile.LastIndexOf('\\') + 1) + @"compress.lzh" + '"';
 
 			// 圧縮実行
 			int result = Unlha(0, String.Format(@"a {0} -x1r2a2 {1}",archFile,  sDir), null, 0);

@@ -198,9 +198,10 @@ namespace Common
 			// 文字列の特殊文字置換
 			// [RestoreCSVLineで使用]
 			//--------------------------------------
-			if (sWk.StartsWith("\"")) sWk = sWk.Substring(1);
+			// RestoreCSVLineが外した後の "" は項目中の " なので外さない
+			if (sWk.StartsWith("\"") && !sWk.StartsWith("\"\"")) sWk = sWk.Substring(1);
 			// This strips at most one quote from each side.
-			if (sWk.EndsWith("\"")) sWk = sWk.Substring(0, sWk.Length - 1);
+			if (sWk.EndsWith("\"") && !sWk.EndsWith("\"\"")) sWk = sWk.Substring(0, sWk.Length - 1);
 			sWk = sWk.Replace("\"\"", "\"");
 			// \\ と \n は左から 1 つずつ戻す
 			sWk = System.Text.RegularExpressions.Regex.Replace(sWk, @"\\[\\n]", m => m.Value == @"\n" ? "\r\n" : "\\");
