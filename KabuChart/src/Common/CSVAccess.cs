@@ -11,7 +11,7 @@ namespace Common
 	/// <summary>
 	/// CSVアクセスクラス
 	/// </summary>
-	internal class CSVAccess
+	internal partial class CSVAccess
 	{
 		/// <summary>
 		/// The connection, command and adapter are static, so every instance shares one connection;

@@ -1184,7 +1184,7 @@ namespace KabuBrowser
                 while (no < (m_Meigaras.Length >= m_iPageNo * m_picViews.Length + m_picViews.Length ? m_iPageNo * m_picViews.Length + m_picViews.Length : m_Meigaras.Length))
                 {
                     DealingsDataSet dealingsds = new DealingsDataSet();
-                    CSVAccess2.ExecuteQuery(string.Format(sql, m_Meigaras[no].market_code, m_Meigaras[no].code), dealingsds, Const.PATH_DAT);
+                    CSVAccess.ExecuteQuery(string.Format(sql, m_Meigaras[no].market_code, m_Meigaras[no].code), dealingsds, Const.PATH_DAT);
                     m_Meigaras[no].tag = dealingsds;
 
                     no++;

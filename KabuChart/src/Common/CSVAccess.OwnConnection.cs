@@ -8,7 +8,7 @@ namespace Common
 	/// <summary>
 	/// CSVアクセスクラス
 	/// </summary>
-	internal class CSVAccess2
+	internal partial class CSVAccess
 	{
 
 		/// <summary>
