@@ -18,8 +18,7 @@ namespace KabuBrowser
     public partial class frmHistory : Form
     {
         /// <summary>
-        /// These indices must match the order in which PreShow adds the columns. Code below uses
-        /// raw indices 4 and 8 for the same columns.
+        /// These indices must match the order in which PreShow adds the columns.
         /// </summary>
         private const int COLUMN_INDEX_TYPE = 4;
         private const int COLUMN_INDEX_TOTAL = 8;
@@ -111,22 +110,22 @@ namespace KabuBrowser
             dataGrid1.Columns[1].Width = 30;
             dataGrid1.Columns[2].Width = 180;
             dataGrid1.Columns[3].Width = 100;
-            dataGrid1.Columns[4].Width = 50;
+            dataGrid1.Columns[COLUMN_INDEX_TYPE].Width = 50;
             dataGrid1.Columns[5].Width = 70;
             dataGrid1.Columns[6].Width = 70;
             dataGrid1.Columns[7].Width = 70;
-            dataGrid1.Columns[8].Width = 100;
+            dataGrid1.Columns[COLUMN_INDEX_TOTAL].Width = 100;
 
             // Name and sector are filled from the master, and the amount is calculated, so users
             // cannot edit these three columns.
             dataGrid1.Columns[2].ReadOnly = true;
             dataGrid1.Columns[3].ReadOnly = true;
-            dataGrid1.Columns[8].ReadOnly = true;
+            dataGrid1.Columns[COLUMN_INDEX_TOTAL].ReadOnly = true;
 
             dataGrid1.Columns[5].DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
             dataGrid1.Columns[6].DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
             dataGrid1.Columns[7].DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
-            dataGrid1.Columns[8].DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
+            dataGrid1.Columns[COLUMN_INDEX_TOTAL].DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
         }
 
         private void dataGrid1_CellPainting(object sender, DataGridViewCellPaintingEventArgs e)
@@ -240,23 +239,23 @@ namespace KabuBrowser
                 {
                     dataGrid1.Rows[ dataGrid1.CurrentCell.RowIndex ].DefaultCellStyle.BackColor = Color.PowderBlue;
                     // 収益を再計算
-                    if( dataGrid1[8, dataGrid1.CurrentCell.RowIndex].Value.ToString() != ""  )
+                    if( dataGrid1[COLUMN_INDEX_TOTAL, dataGrid1.CurrentCell.RowIndex].Value.ToString() != ""  )
                     {
-                        dataGrid1[8, dataGrid1.CurrentCell.RowIndex].Value =
+                        dataGrid1[COLUMN_INDEX_TOTAL, dataGrid1.CurrentCell.RowIndex].Value =
                             Math.Abs( GetTotalMoney( "sale", dataGrid1.CurrentCell.RowIndex ) ).ToString( "#,##0" );
                     }
-                    dataGrid1[8, dataGrid1.CurrentCell.RowIndex].Style.ForeColor = Color.Black;
+                    dataGrid1[COLUMN_INDEX_TOTAL, dataGrid1.CurrentCell.RowIndex].Style.ForeColor = Color.Black;
                 }
                 else
                 {
                     dataGrid1.Rows[dataGrid1.CurrentCell.RowIndex].DefaultCellStyle.BackColor = Color.White;
                     // 収益を再計算
-                    if( dataGrid1[8, dataGrid1.CurrentCell.RowIndex].Value.ToString() != ""  )
+                    if( dataGrid1[COLUMN_INDEX_TOTAL, dataGrid1.CurrentCell.RowIndex].Value.ToString() != ""  )
                     {
-                        dataGrid1[8, dataGrid1.CurrentCell.RowIndex].Value =
+                        dataGrid1[COLUMN_INDEX_TOTAL, dataGrid1.CurrentCell.RowIndex].Value =
                             ( Math.Abs( GetTotalMoney( "buy", dataGrid1.CurrentCell.RowIndex ) ) * -1 ).ToString( "#,##0" );
                     }
-                    dataGrid1[8, dataGrid1.CurrentCell.RowIndex].Style.ForeColor = Color.Red;
+                    dataGrid1[COLUMN_INDEX_TOTAL, dataGrid1.CurrentCell.RowIndex].Style.ForeColor = Color.Red;
                 }
             }
             catch {}
@@ -275,7 +274,7 @@ namespace KabuBrowser
             // sort.
             for( int i = 0; i < dataGrid1.RowCount - 1; i++ )
             {
-                if( dataGrid1[4, i].Value.ToString() == "売" )
+                if( dataGrid1[COLUMN_INDEX_TYPE, i].Value.ToString() == "売" )
                 {
                     dataGrid1.Rows[i].DefaultCellStyle.BackColor = Color.PowderBlue;
                 }
@@ -363,9 +362,9 @@ namespace KabuBrowser
             // net profit. Empty amount cells are skipped.
             for( int i = 0; i < dataGrid1.RowCount - 1; i++ )
             {
-                if( dataGrid1[8, i ].Value.ToString() != "" )
+                if( dataGrid1[COLUMN_INDEX_TOTAL, i ].Value.ToString() != "" )
                 {
-                    lTotal += long.Parse( dataGrid1[8, i].Value.ToString().Replace( ",", "" ) );
+                    lTotal += long.Parse( dataGrid1[COLUMN_INDEX_TOTAL, i].Value.ToString().Replace( ",", "" ) );
                 }
             }
 
@@ -423,34 +422,34 @@ namespace KabuBrowser
         /// </summary>
         private void SetGridCellTotal ( int iRow )
         {
-            if ( dataGrid1[4, iRow].Value.ToString().IndexOf ( "売" ) >= 0 )
+            if ( dataGrid1[COLUMN_INDEX_TYPE, iRow].Value.ToString().IndexOf ( "売" ) >= 0 )
             {
-                dataGrid1[8, iRow].Value = GetTotalMoney ( "sale", iRow ).ToString ( "#,###" );
+                dataGrid1[COLUMN_INDEX_TOTAL, iRow].Value = GetTotalMoney ( "sale", iRow ).ToString ( "#,###" );
                 // A zero result leaves the amount cell empty instead of showing 0.
-                if ( dataGrid1[8, iRow].Value.ToString () == "0" )
+                if ( dataGrid1[COLUMN_INDEX_TOTAL, iRow].Value.ToString () == "0" )
                 {
-                    dataGrid1[8, iRow].Value = "";
+                    dataGrid1[COLUMN_INDEX_TOTAL, iRow].Value = "";
                 }
-                if ( dataGrid1[8, iRow].Value.ToString () != "" )
+                if ( dataGrid1[COLUMN_INDEX_TOTAL, iRow].Value.ToString () != "" )
                 {
                     // Reparses the formatted text without commas so the value can be shown with
                     // "#,##0" and a forced sign.
-                    dataGrid1[8, iRow].Value = Math.Abs ( long.Parse ( dataGrid1[8, iRow].Value.ToString ().Replace ( ",", "" ) ) ).ToString ( "#,##0" );
+                    dataGrid1[COLUMN_INDEX_TOTAL, iRow].Value = Math.Abs ( long.Parse ( dataGrid1[COLUMN_INDEX_TOTAL, iRow].Value.ToString ().Replace ( ",", "" ) ) ).ToString ( "#,##0" );
                 }
-                dataGrid1[8, iRow].Style.ForeColor = Color.Black;
+                dataGrid1[COLUMN_INDEX_TOTAL, iRow].Style.ForeColor = Color.Black;
             }
             else
             {
-                dataGrid1[8, iRow].Value = GetTotalMoney ( "buy", iRow ).ToString ( "#,###" );
-                if ( dataGrid1[8, iRow].Value.ToString () == "0" )
+                dataGrid1[COLUMN_INDEX_TOTAL, iRow].Value = GetTotalMoney ( "buy", iRow ).ToString ( "#,###" );
+                if ( dataGrid1[COLUMN_INDEX_TOTAL, iRow].Value.ToString () == "0" )
                 {
-                    dataGrid1[8, iRow].Value = "";
+                    dataGrid1[COLUMN_INDEX_TOTAL, iRow].Value = "";
                 }
-                if ( dataGrid1[8, iRow].Value.ToString () != "" )
+                if ( dataGrid1[COLUMN_INDEX_TOTAL, iRow].Value.ToString () != "" )
                 {
-                    dataGrid1[8, iRow].Value = ( Math.Abs ( long.Parse ( dataGrid1[8, iRow].Value.ToString().Replace ( ",", "" ) ) ) * -1 ).ToString ( "#,##0" );
+                    dataGrid1[COLUMN_INDEX_TOTAL, iRow].Value = ( Math.Abs ( long.Parse ( dataGrid1[COLUMN_INDEX_TOTAL, iRow].Value.ToString().Replace ( ",", "" ) ) ) * -1 ).ToString ( "#,##0" );
                 }
-                dataGrid1[8, iRow].Style.ForeColor = Color.Red;
+                dataGrid1[COLUMN_INDEX_TOTAL, iRow].Style.ForeColor = Color.Red;
             }
         }
 
