@@ -197,8 +197,8 @@ namespace Common
                 if (x_pos > picChart.Width - x_offset) break;
 
                 // A null volume is drawn as 0, so the line drops to the bottom edge.
-                long dekidaka1 = dsDealings.Dealings[i].IsDealingsNull() ? 0 : (long)dsDealings.Dealings[i].Dealings;
-                long dekidaka2 = dsDealings.Dealings[i + 1].IsDealingsNull() ? 0 : (long)dsDealings.Dealings[i + 1].Dealings;
+                long dekidaka1 = dsDealings.Dealings[i].IsDealingsNull() ? 0 : dsDealings.Dealings[i].Dealings;
+                long dekidaka2 = dsDealings.Dealings[i + 1].IsDealingsNull() ? 0 : dsDealings.Dealings[i + 1].Dealings;
 
                 int x1 = picChart.Width - x_offset - x_pos;
                 int y1 = picChart.Height - (int)((double)(dekidaka1 - min_dekidaka) / x_range * picChart.Height);

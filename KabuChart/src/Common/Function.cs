@@ -151,7 +151,7 @@ namespace Common
                     if( i * lCalc  > lValue)
                         break;
                 }
-                return (long)((i-1) * lCalc);
+                return (i-1) * lCalc;
             }
             else
             {
@@ -161,7 +161,7 @@ namespace Common
                     if( i * lCalc  >= lValue)
                         break;
                 }
-                return (long)(i * lCalc);
+                return i * lCalc;
             }
         }
         /// <summary>
@@ -183,7 +183,7 @@ namespace Common
                     lRet = 0;
                 else
                 {
-                    long lCnt = (long)((long)(lValue / lCalc) * lCalc);
+                    long lCnt = lValue / lCalc * lCalc;
                     lRet = lCnt;
                 }
             }
@@ -193,7 +193,7 @@ namespace Common
                     lRet = 10;
                 else
                 {
-                    long lCnt = (long)((long)(lValue / lCalc) * lCalc);
+                    long lCnt = lValue / lCalc * lCalc;
                     lRet = (lCnt == lValue) ? lCnt : lCnt + lCalc;
                 }
             }
@@ -299,7 +299,7 @@ namespace Common
         {
             string sRet = "";
 
-            double dtmp = (double)1 / (double)iRate;
+            double dtmp = 1.0 / iRate;
             for(double i=1;i<=dd; i += dtmp)
             {
                 sRet += s;

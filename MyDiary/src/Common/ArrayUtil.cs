@@ -78,7 +78,7 @@ namespace Common
 				{
 				// This is a plain comma split, so quotes are not honoured. Encoding.Default is the
 				// system code page.
-				line = row.Split((char)',');
+				line = row.Split(',');
 				arr.Add( line );
 				}
 			sr.Close();
