@@ -39,7 +39,6 @@ namespace Common
 			Console.WriteLine(" Line Number : " + st.GetFrame(0).GetFileLineNumber().ToString());
 			Console.WriteLine("-------------------------------------------------\n");
 
-			StackFrame sf = new StackFrame(true); 
 			Console.WriteLine(sMsg);
 		}
 

@@ -522,7 +522,6 @@ namespace KabuBrowser
             }
 
             int no = this.m_iPageNo * m_picViews.Length + (int)pnlGeneral2.Tag;
-            string code = m_Meigaras[no].code;
 
 
             lvTrade.Items.Clear();
@@ -594,7 +593,6 @@ namespace KabuBrowser
             pnlGeneral2.Width = LISTVIEW_WIDTH_BUSINESS;
             lvTrade.Width = LISTVIEW_WIDTH_BUSINESS;
             int no = this.m_iPageNo * m_picViews.Length + (int)pnlGeneral2.Tag;
-            string code = m_Meigaras[no].code;
 
             lvTrade.Items.Clear();
             lvTrade.Columns.Clear();
@@ -684,7 +682,6 @@ namespace KabuBrowser
             pnlGeneral2.Width = LISTVIEW_WIDTH_FINANCIAL;
             lvTrade.Width = LISTVIEW_WIDTH_FINANCIAL;
             int no = this.m_iPageNo * m_picViews.Length + (int)pnlGeneral2.Tag;
-            string code = m_Meigaras[no].code;
 
             lvTrade.Items.Clear();
             lvTrade.Columns.Clear();

@@ -37,9 +37,6 @@ namespace Common
 			Console.WriteLine(" Line Number : " + st.GetFrame(0).GetFileLineNumber().ToString());
 			Console.WriteLine("-------------------------------------------------\n");
 
-			StackFrame sFrame;
-			sFrame = new StackFrame(true);
-
 			// メッセージを表示する
 			Console.WriteLine(sMsg);
 		}

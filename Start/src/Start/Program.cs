@@ -8,7 +8,7 @@ namespace Start {
 	static class Program {
 		[STAThread]
 		private static void Main(string[] args) {
-			Const cnst = new Const();
+			new Const();
 			if (args.Length > 0 && args[0].ToLower() == "-s") {
 				System.Threading.Thread.Sleep(1500);
 			}
