@@ -28,7 +28,7 @@ namespace Start {
 			try {
 				Directory.CreateDirectory(Const.PATH_TEMP);
 				File.Delete(Const.PATH_TEMP + "\\update.lzh");
-				WebAccess.Download(Const.URL_SERVER + "/datfile.aspx?type=update", Const.PATH_TEMP + "\\update.lzh");
+				WebAccess.Download(Const.URL_SERVER + Const.URI_DL_FILE + "?type=update", Const.PATH_TEMP + "\\update.lzh");
 			} catch (Exception ex) {
 				Console.WriteLine(ex.Message + "\r\n" + ex.StackTrace);
 			}
