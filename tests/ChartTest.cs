@@ -15,7 +15,7 @@ using ListViewItemComparer = KabuChart::Common.ListViewItemComparer;
 using MEIGARA = KabuChart::Common.MEIGARA;
 
 /// <summary>
-/// ローソク足 (K2)、出来高チャート (K9) と、それが頼る部品
+/// ローソク足、出来高チャートと、それが頼る部品
 /// </summary>
 public class ChartTest
 {

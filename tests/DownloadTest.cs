@@ -14,7 +14,7 @@ using BinaryOperation = KabuChart::Common.BinaryOperation;
 using Const = KabuChart::Common.Const;
 
 /// <summary>
-/// データ取得と設定 (K7) と、それが頼る部品 (BinaryOperation の結合・分解、圧縮・展開)
+/// データ取得と設定と、それが頼る部品 (BinaryOperation の結合・分解、圧縮・展開)
 /// </summary>
 public class DownloadTest
 {

@@ -7,7 +7,7 @@ using KabuChart::OCX.PageControl;
 using Security = KabuChart::Common.Security;
 
 /// <summary>
-/// KabuChart の開始 (K1) と、それが頼る部品
+/// KabuChart の開始と、それが頼る部品
 /// </summary>
 public class KabuChartTest
 {

@@ -10,7 +10,7 @@ using Const = MyDiary::Common.Const;
 using DBText = MyDiary::Common.DBText;
 
 /// <summary>
-/// MyDiary の日記 (D1)、タイトル一覧 (D2) と、それが頼る DBText・CSVAnalysis
+/// MyDiary の日記、タイトル一覧と、それが頼る DBText・CSVAnalysis
 /// </summary>
 public class MyDiaryTest
 {

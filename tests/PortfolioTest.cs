@@ -8,7 +8,7 @@ using KabuChart::KabuBrowser;
 using KabuChart::KabuBrowser.Popup;
 
 /// <summary>
-/// ポートフォリオ (K3)、ポートフォリオ名 (K4)、売買履歴 (K5)、銘柄マスタ (K6)
+/// ポートフォリオ、ポートフォリオ名、売買履歴、銘柄マスタ
 /// </summary>
 public class PortfolioTest
 {

@@ -10,7 +10,7 @@ using Unlha32 = Start::Common.Unlha32;
 using WebAccess = Start::Common.WebAccess;
 
 /// <summary>
-/// Start の更新と起動 (S1) と、それが頼る部品 (Common.API の ini、Unlha32 の展開)
+/// Start の更新と起動と、それが頼る部品 (Common.API の ini、Unlha32 の展開)
 /// </summary>
 public class StartTest
 {
