@@ -29,7 +29,6 @@ namespace Common
 		{
 			byte[] bydatas;
 			FileStream bin_stream = new FileStream(sFilename,FileMode.Open,FileAccess.Read);
-			long file_length = bin_stream.Length;
 			BinaryReader reader = new BinaryReader(bin_stream);
 			// The cast to int limits files to under 2 GB.
 			bydatas = reader.ReadBytes((int)bin_stream.Length);
@@ -271,16 +270,16 @@ namespace Common
 				return false;
 			}
 			//拡張子除外で出力ファイル（既存ファイルは削除される）
-			string srcZipFilename = Path.ChangeExtension(sFilename,null);
-			File.Delete(srcZipFilename);
+			string outFilename = Path.ChangeExtension(sFilename,null);
+			File.Delete(outFilename);
 
 			//圧縮ファイル入力用オブジェクトの作成
 			FileStream fIn = new FileStream(sFilename, FileMode.Open);
 			//ファイル出力用オブジェクトの作成
-			FileStream fOut = new FileStream(srcZipFilename, FileMode.Create);
+			FileStream fOut = new FileStream(outFilename, FileMode.Create);
 
 			//FileStreamクラスを圧縮ストリームを扱うクラスでラップする
-			System.IO.Compression.GZipStream outGZip 
+			System.IO.Compression.GZipStream inGZip 
 				= new System.IO.Compression.GZipStream(fIn,
 				System.IO.Compression.CompressionMode.Decompress);
 			try
@@ -290,7 +289,7 @@ namespace Common
 				while (true)
 				{
 					//圧縮ファイルから１バイトデータ読み込む
-					int ReadChar = outGZip.ReadByte();
+					int ReadChar = inGZip.ReadByte();
 					if (ReadChar == -1)
 					{
 						//終了
@@ -305,7 +304,7 @@ namespace Common
 			finally
 			{
 				//後始末をする
-				outGZip.Close();
+				inGZip.Close();
 				fIn.Close();
 				fOut.Close();
 			}

@@ -21,28 +21,28 @@ namespace Common
 		///	<exception cref="Exception">Exceptionオブジェクト</exception>
 		public static void ExecuteQuery(string sSql,DataSet outDS,string sPath)
 		{
-			OdbcConnection m_conn = null;					//!<　DBコネクション変数 
+			OdbcConnection conn = null;					//!<　DBコネクション変数 
 			try
 			{
-				OdbcCommand    m_dbCmd = null;					//!<　Fill用コマンド変数 
-				OdbcDataAdapter m_dbAdp = null;					//!<　Fill用DataAdapter変数 
+				OdbcCommand    dbCmd = null;					//!<　Fill用コマンド変数 
+				OdbcDataAdapter dbAdp = null;					//!<　Fill用DataAdapter変数 
 
-				m_conn = new OdbcConnection();
-				m_conn.ConnectionString= "Driver={Microsoft Text Driver (*.txt; *.csv)};" + 
+				conn = new OdbcConnection();
+				conn.ConnectionString= "Driver={Microsoft Text Driver (*.txt; *.csv)};" + 
 					"DBQ=" + sPath + ";";
-				m_conn.Open();
-				m_dbCmd = m_conn.CreateCommand();
-				m_dbAdp = new OdbcDataAdapter(m_dbCmd);
+				conn.Open();
+				dbCmd = conn.CreateCommand();
+				dbAdp = new OdbcDataAdapter(dbCmd);
 
 				//SQL文を設定
-				m_dbCmd.CommandText = sSql; 
+				dbCmd.CommandText = sSql; 
 				if(outDS.Tables.Count > 0)
 				{
-					m_dbAdp.Fill(outDS,outDS.Tables[0].TableName);
+					dbAdp.Fill(outDS,outDS.Tables[0].TableName);
 				}
 				else
 				{
-					m_dbAdp.Fill(outDS);
+					dbAdp.Fill(outDS);
 				}
 			}
 			catch(OdbcException e1)
@@ -60,9 +60,9 @@ namespace Common
 			}
 			finally
 			{
-				if(m_conn != null)
+				if(conn != null)
 				{
-					m_conn.Close();
+					conn.Close();
 				}
 			}
 		}

@@ -187,7 +187,7 @@ namespace Common
 
             // Every y value is scaled against this span. With min 0, max 1000 and height 176, a
             // volume of 500 plots at y = 88.
-            long x_range = (max_dekidaka - min_dekidaka);
+            long y_range = (max_dekidaka - min_dekidaka);
 
             //折れ線グラフ
             for (int i = 0; i < dsDealings.Dealings.Rows.Count - 1; i++)
@@ -201,9 +201,9 @@ namespace Common
                 long dekidaka2 = dsDealings.Dealings[i + 1].IsDealingsNull() ? 0 : dsDealings.Dealings[i + 1].Dealings;
 
                 int x1 = picChart.Width - x_offset - x_pos;
-                int y1 = picChart.Height - (int)((double)(dekidaka1 - min_dekidaka) / x_range * picChart.Height);
-                int x2 = picChart.Width - x_offset - x_pos - m_iGInterval; ;
-                int y2 = picChart.Height - (int)((double)(dekidaka2 - min_dekidaka) / x_range * picChart.Height);
+                int y1 = picChart.Height - (int)((double)(dekidaka1 - min_dekidaka) / y_range * picChart.Height);
+                int x2 = picChart.Width - x_offset - x_pos - m_iGInterval;
+                int y2 = picChart.Height - (int)((double)(dekidaka2 - min_dekidaka) / y_range * picChart.Height);
 
                 g.DrawLine(Pens.Blue, x1, y1, x2, y2);
             }

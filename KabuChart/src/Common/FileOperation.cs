@@ -171,7 +171,6 @@ namespace Common
 
             // ﾌｧｲﾙ名を抜き出します
             workFileName = _filename;
-            String filename = Path.GetFileName(workFileName);
 
             // ﾌｧｲﾙがあるﾃﾞｨﾚｸﾄﾘ名を抜き出します
             String dirPath = Path.GetDirectoryName(workFileName);

@@ -509,21 +509,21 @@ namespace Common
         /// <summary>
         /// Wait
         /// </summary>
-        /// <param name="iSecTime"></param>
-        public static void Wait(long iSecTime)
+        /// <param name="lMilliSecond"></param>
+        public static void Wait(long lMilliSecond)
         {
-            Wait(iSecTime,false);
+            Wait(lMilliSecond,false);
         }
         /// <summary>
-        /// Busy-waits iSecTime milliseconds, which keeps a CPU core busy. With dEvent set it pumps
+        /// Busy-waits lMilliSecond milliseconds, which keeps a CPU core busy. With bDoEvents set it pumps
         /// messages so the UI stays responsive.
         /// </summary>
-        public static void Wait(long iSecTime,bool dEvent)
+        public static void Wait(long lMilliSecond,bool bDoEvents)
         {
-            DateTime dt = DateTime.Now.AddMilliseconds(iSecTime);
+            DateTime dt = DateTime.Now.AddMilliseconds(lMilliSecond);
             while(DateTime.Now < dt)
             {
-                if(dEvent)
+                if(bDoEvents)
                     Application.DoEvents();
             }
         }

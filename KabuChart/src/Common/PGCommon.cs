@@ -57,7 +57,7 @@ namespace Common
 			//Autosizeの人ははずすように
 			if((ptPoint.X > 0) && (ptPoint.Y > 0))
 			{
-				((Form)oForm).Location = ptPoint;
+				frm.Location = ptPoint;
 			}
 			
 			//幅高さ復元
@@ -77,7 +77,7 @@ namespace Common
 			//Autosizeの人ははずすように
 			if((size.Width > 0) && (size.Height > 0))
 			{
-				((Form)oForm).Size = size;
+				frm.Size = size;
 			}
 		}
 
