@@ -82,7 +82,6 @@ namespace Common {
 		}
 		public static void createDirectory(string _filename) {
 			string sFileName = _filename;
-			string filename = System.IO.Path.GetFileName(sFileName);
 			string directoryname = System.IO.Path.GetDirectoryName(sFileName);
 			if (!string.IsNullOrEmpty(directoryname) && !System.IO.Directory.Exists(directoryname)) {
 				System.IO.Directory.CreateDirectory(directoryname);

@@ -278,7 +278,7 @@ namespace Common
 			long lReturn = 0;
 
 			// Rounds up to a multiple of ten: 41 gives 50, 40 stays 40, -41 gives -40.
-			lReturn = (long)(Math.Ceiling((decimal)(double)(lValue/10.0))*10);
+			lReturn = (long)(Math.Ceiling((decimal)(lValue/10.0))*10);
 
 			return lReturn;
 
@@ -622,23 +622,23 @@ namespace Common
 		/// <summary>
 		/// Wait
 		/// </summary>
-		/// <param name="iSecTime">MilliSecond</param>
-		public static void Wait(long iSecTime) 
+		/// <param name="lMilliSecond">MilliSecond</param>
+		public static void Wait(long lMilliSecond) 
 		{
-			Wait(iSecTime , false);
+			Wait(lMilliSecond , false);
 		}
 		/// <summary>
 		/// Wait
 		/// </summary>
-		/// <param name="iSecTime">MilliSecond</param>
-		public static void Wait(long iSecTime,bool dEvent) 
+		/// <param name="lMilliSecond">MilliSecond</param>
+		public static void Wait(long lMilliSecond,bool bDoEvents) 
 		{
-			// A busy wait that uses a full CPU core; with dEvent set, window messages keep running
+			// A busy wait that uses a full CPU core; with bDoEvents set, window messages keep running
 			// while it waits.
-			DateTime wTo = System.DateTime.Now.AddMilliseconds(iSecTime);
+			DateTime wTo = System.DateTime.Now.AddMilliseconds(lMilliSecond);
 			while (System.DateTime.Now < wTo) 
 			{
-				if (dEvent) Application.DoEvents();
+				if (bDoEvents) Application.DoEvents();
 			}
 		}
 
@@ -664,21 +664,21 @@ namespace Common
 		{
 			// ハッシュ変換用
 			//==============
-			string[] ClmsInit = new string[hash.Count];
+			string[] sKeys = new string[hash.Count];
 
 			//データキー
 			//==============
-			int iCnt = 0; //列数のカウント
+			int iCnt = 0; //キー数のカウント
 
 			//ハッシュを展開
 			IDictionaryEnumerator e = hash.GetEnumerator();
 			while (e.MoveNext()) 
 			{
 				// Key order follows the Hashtable's enumeration order, which is not defined.
-				ClmsInit[iCnt] = e.Key.ToString();
+				sKeys[iCnt] = e.Key.ToString();
 				iCnt++;
 			}
-			return ClmsInit;
+			return sKeys;
 		}
 
 

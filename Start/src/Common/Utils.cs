@@ -32,11 +32,11 @@ namespace Common
         public static string PadRight(string sValue, int iWidth)
         {
             //バイト数取得
-            int iIndent = Encoding.GetEncoding(932).GetByteCount(sValue);
+            int iByteCount = Encoding.GetEncoding(932).GetByteCount(sValue);
 
             // Full-width kanji take 2 bytes each: "株価" is 4 bytes, so a width of 10 adds 6 spaces.
             // A string already at or over the width is returned unchanged and never cut.
-            return sValue + "".PadRight(Math.Max(0, iWidth - iIndent));
+            return sValue + "".PadRight(Math.Max(0, iWidth - iByteCount));
         }
 
 

@@ -178,7 +178,7 @@ namespace Common {
 			// Prepare web request...
 			try {
 				string path = sFilename;
-				string absname = Path.GetFileName(path);
+				string filename = Path.GetFileName(path);
 				string url = sUrl;
 				Encoding enc = Encoding.GetEncoding("utf-8");
 				String boundary = Environment.TickCount.ToString();
@@ -200,7 +200,7 @@ namespace Common {
 				String header =
 					"--" + boundary + "\r\n" +
 					sHeaderContent +
-					"Content-Disposition: form-data; name=\"userfile0\"; filename=\"" + absname + "\"\r\n" +
+					"Content-Disposition: form-data; name=\"userfile0\"; filename=\"" + filename + "\"\r\n" +
 					"Content-Type: application/octet-stream\r\n" +
 					"Content-Transfer-Encoding: binary\r\n" +
 					"\r\n";
