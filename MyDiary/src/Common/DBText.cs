@@ -28,7 +28,6 @@ namespace Common
 				// Only builds the FileInfo; a missing file is not an error here, so calls on it
 				// fail later.
 				mfile = new FileInfo(_sfilename);
-				bool bResult = File.Exists(mfile.FullName);
 			}
 			catch(Exception e1)
 			{
@@ -204,11 +203,10 @@ namespace Common
 		private void createDirectory()
 		{
 			string fullpath = mfile.FullName;
-			string sFilename = Path.GetFileName(fullpath);
-			string sDummy  = Path.GetDirectoryName(fullpath);
-			if(Directory.Exists(sDummy) == false)
+			string sDirName  = Path.GetDirectoryName(fullpath);
+			if(Directory.Exists(sDirName) == false)
 			{
-				Directory.CreateDirectory(sDummy);
+				Directory.CreateDirectory(sDirName);
 			}
 		}
 	}

@@ -94,16 +94,15 @@ namespace Common
 		public bool saveText(string sText)
 		{
 			// The text is written as one line with a line break appended.
-			ArrayList vsv = new ArrayList();
-			vsv.Add(sText);
-			return saveText(vsv);
+			ArrayList al = new ArrayList();
+			al.Add(sText);
+			return saveText(al);
 		}
 
 		//ディレクトリを作る
 		public void createDirectory()
 		{
 			string fullpath = mfile.FullName;
-			string filename = Path.GetFileName(fullpath);
 			string dirname = Path.GetDirectoryName(fullpath);
 			if(Directory.Exists(dirname) == false)
 			{

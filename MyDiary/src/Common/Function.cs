@@ -91,10 +91,10 @@ namespace Common
 		public static void createDirectory(string _sFilename)
 		{
 			// Takes the parent of the given file path, so the file itself is never created.
-			string sDummy  = Path.GetDirectoryName(_sFilename);
-			if(!string.IsNullOrEmpty(sDummy) && Directory.Exists(sDummy) == false)
+			string sDirName  = Path.GetDirectoryName(_sFilename);
+			if(!string.IsNullOrEmpty(sDirName) && Directory.Exists(sDirName) == false)
 			{
-				Directory.CreateDirectory(sDummy);
+				Directory.CreateDirectory(sDirName);
 			}
 		}
 	}

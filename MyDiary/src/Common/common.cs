@@ -41,8 +41,6 @@ namespace Common
 		//Hashtableの内容を表示
 		public static void debugHashtable(Hashtable _hash)
 		{
-			int i = 0;
-
 			IDictionaryEnumerator ienum = _hash.GetEnumerator();
 			while (ienum.MoveNext())
 			{
@@ -51,7 +49,6 @@ namespace Common
 				string sVal = (string)_hash[sKey];
 
 				Console.WriteLine(sKey+"="+sVal);
-				i++;
 			}
 		}
 

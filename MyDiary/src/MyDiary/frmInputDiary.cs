@@ -566,10 +566,8 @@ namespace MyDiary
 			{
 			try
 				{
-				string sKey = "";
 				string[] sItems = new string[4];
-				// sKey is empty, so the key is the date alone.
-				sItems[0] = sKey + this.m_dtNow.ToString("yyyyMMdd");
+				sItems[0] = this.m_dtNow.ToString("yyyyMMdd");
 				string sTempu = "";
 				if (lstTenpu.Items.Count > 0)
 					{
@@ -632,7 +630,7 @@ namespace MyDiary
 				// lstTenpu.Text is the text of the current selection. With no selection the lookup
 				// yields null, and the exception is shown as a message.
 				string sFile = (string)hashTempu[lstTenpu.Text];
-				System.Diagnostics.Process p = System.Diagnostics.Process.Start(sFile);
+				System.Diagnostics.Process.Start(sFile);
 				}
 			catch (Exception ex)
 				{
@@ -647,7 +645,7 @@ namespace MyDiary
 				if (((PictureBox)sender).Tag == null || (string)((PictureBox)sender).Tag == "")
 					return;
 				string sFile = (string)hashTempu[(string)((PictureBox)sender).Tag];
-				System.Diagnostics.Process p = System.Diagnostics.Process.Start(sFile);
+				System.Diagnostics.Process.Start(sFile);
 				}
 			catch (Exception ex)
 				{
